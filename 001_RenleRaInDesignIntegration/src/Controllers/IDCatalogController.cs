@@ -22,7 +22,6 @@ using Mediachase.MetaDataPlus.Managers;
 using PELSALIA.Framework.Models;
 using PELSALIA.Framework.Models.Services;
 using PELSALIA.Framework.Utils;
-using PELSALIAJoinCMS.Core.Commerce;
 using PELSALIAJoinCMS.InDesignIntegration.Filter;
 using RenleRa.InDesignIntegration;
 using RenleRa.InDesignIntegration.ConstructionModel;
@@ -121,7 +120,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             if (isExpressionFilter)
             {
                 LoadByPaging(catalogName, 1, 1, sortBy, sortAsc, out totalRecords);
-                entryIds = LoadByPaging(catalogName, startPage, totalRecords, sortBy, sortAsc, out totalRecords);
+                entryIds = LoadByPaging(catalogName, 1, totalRecords, sortBy, sortAsc, out totalRecords);
             }
             else
             {

@@ -9,7 +9,7 @@ using EPiServer.ServiceApi.Configuration;
 using EPiServer.ServiceApi.Util;
 using EPiServer.ServiceLocation;
 using PELSALIA.Framework.Models.Services;
-using CyveRo.InDesignIntegration.Filter;
+using PELSALIAJoinCMS.InDesignIntegration.Filter;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Http;

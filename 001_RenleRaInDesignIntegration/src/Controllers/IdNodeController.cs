@@ -20,7 +20,7 @@ using Mediachase.Commerce;
 using PELSALIA.Framework.Models.Services;
 using PELSALIA.Framework.Utils;
 using RenleRa.InDesignIntegration.ConstructionModel;
-using CyveRo.InDesignIntegration.Filter;
+using PELSALIAJoinCMS.InDesignIntegration.Filter;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +33,7 @@ using Mediachase.Data.Provider;
 using System.Data;
 using EPiServer.Web.Routing;
 using Mediachase.Commerce.Catalog.Data;
+using AppContext = Mediachase.Commerce.Core.AppContext;
 using RenleRa.InDesignIntegration.Expression;
 using Entries = PELSALIA.Framework.Models.Services.Entries;
 

@@ -1,0 +1,44 @@
+/*
+ * Asks InDesign Server to run the recommendation script: one RunScript SOAP request to the server
+ * URL from appSettings InDesignServerUrl, naming the script from InDesignRecommendationScript, with
+ * the product IDs, the count and the order ID as script arguments.
+ */
+using System.Collections.Generic;
+using System.Configuration;
+using System.Linq;
+using System.Net;
+using System.Xml.Linq;
+
+namespace PELSALIAJoinCMS.InDesignIntegration.Utils
+{
+    public static class InDesignServerScriptUtils
+    {
+        private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
+        private static readonly XNamespace Idsp = "http://ns.adobe.com/InDesign/soap/";
+
+        /// <summary>
+        /// Returns the server's answer; a failed request throws a WebException.
+        /// </summary>
+        public static string GenerateRecommendationDocument(List<string> productIds, int count, string orderId)
+        {
+            var arguments = new Dictionary<string, string>
+            {
+                { "productIds", string.Join(",", productIds) },
+                { "count", count.ToString() },
+                { "orderId", orderId }
+            };
+            var envelope = new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "SOAP-ENV", Soap), new XAttribute(XNamespace.Xmlns + "IDSP", Idsp),
+                new XElement(Soap + "Body", new XElement(Idsp + "RunScript", new XElement("runScriptParameters",
+                    new XElement("scriptLanguage", "javascript"),
+                    new XElement("scriptFile", ConfigurationManager.AppSettings["InDesignRecommendationScript"]),
+                    arguments.Select(x => new XElement("scriptArgs", new XElement("name", x.Key), new XElement("value", x.Value)))))));
+
+            using (var client = new WebClient())
+            {
+                client.Headers[HttpRequestHeader.ContentType] = "text/xml; charset=utf-8";
+                client.Headers["SOAPAction"] = "RunScript";
+                return client.UploadString(ConfigurationManager.AppSettings["InDesignServerUrl"], envelope.ToString());
+            }
+        }
+    }
+}
