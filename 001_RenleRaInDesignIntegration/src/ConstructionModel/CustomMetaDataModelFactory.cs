@@ -27,6 +27,7 @@ using EPiServer.Web.Routing;
 using Mediachase.MetaDataPlus.Configurator;
 using PELSALIA.Framework.Models.Services;
 using PELSALIAJoinCMS.Core.Extensions;
+using Entry = Mediachase.Commerce.Catalog.Objects.Entry;
 
 
 namespace RenleRa.InDesignIntegration.ConstructionModel
