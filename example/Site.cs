@@ -14,6 +14,7 @@ using EPiServer.Commerce.Order;
 using EPiServer.DataAbstraction.RuntimeModel;
 using EPiServer.ServiceLocation;
 using PELSALIAJoinCMS.Core.Attributes;
+using PELSALIAJoinCMS.Core.Configuration;
 using RenleRa.InDesignIntegration.Controllers;
 
 namespace Example
@@ -26,8 +27,10 @@ namespace Example
         /// </summary>
         public static void RegisterServices()
         {
-            // The site's application path, as ASP.NET sets it, so that System.Web reads the
-            // appSettings inside a request.
+            // As under ASP.NET, the add-on's settings are loaded at start and the site has an
+            // application path, so that System.Web finds its configuration inside a request that
+            // it does not host, such as the checkout's.
+            AppConfig.Instance.ToString();
             AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             ServiceLocator.Current = new ServiceLocator();

@@ -1,22 +1,18 @@
 /*
- * Stand-in for the host's site definition: the current site's ID and URL, from appSettings SiteId
- * and SiteUrl.
+ * Stand-in for the host's site definition: the current site's ID, from appSettings SiteId.
  */
 namespace EPiServer.Web {
 	using System;
-	using System.Configuration;
 
 	public class SiteDefinition {
 		public static SiteDefinition Current {
 			get {
 				return new SiteDefinition {
-					Id = new Guid(ConfigurationManager.AppSettings["SiteId"] ?? Guid.Empty.ToString()),
-					SiteUrl = new Uri(ConfigurationManager.AppSettings["SiteUrl"] ?? "http://localhost/")
+					Id = new Guid(HostStubs.HostSettings.Get("SiteId") ?? Guid.Empty.ToString())
 				};
 			}
 		}
 
 		public Guid Id { get; set; }
-		public Uri SiteUrl { get; set; }
 	}
 }

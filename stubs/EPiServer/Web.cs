@@ -5,7 +5,6 @@
  */
 namespace EPiServer {
 	using System;
-	using System.Configuration;
 
 	public class UrlBuilder {
 		public UrlBuilder(string url) {
@@ -25,7 +24,7 @@ namespace EPiServer {
 
 	public static class UriSupport {
 		internal static Uri SiteUrl {
-			get { return new Uri(ConfigurationManager.AppSettings["SiteUrl"] ?? "http://localhost/"); }
+			get { return new Uri(HostStubs.HostSettings.Get("SiteUrl") ?? "http://localhost/"); }
 		}
 
 		public static string AbsoluteUrlBySettings(string url) {

@@ -5,7 +5,6 @@
  */
 namespace Mediachase.Data.Provider {
 	using System;
-	using System.Configuration;
 	using System.IO;
 	using System.Linq;
 	using Mono.Data.Sqlite;
@@ -17,7 +16,7 @@ namespace Mediachase.Data.Provider {
 
 		private static string _path;
 		public static string FilePath {
-			get { return _path ?? (_path = Path.GetFullPath(ConfigurationManager.AppSettings["CommerceDatabase"] ?? "commerce.db")); }
+			get { return _path ?? (_path = Path.GetFullPath(HostStubs.HostSettings.Get("CommerceDatabase") ?? "commerce.db")); }
 			set { _path = value; }
 		}
 

@@ -28,6 +28,8 @@ namespace PELSALIAJoinCMS.Core.Configuration
             long.TryParse(ConfigurationManager.AppSettings["MediaConfiguredSize"], out size);
             EnablePrintingChannel = enable;
             MediaConfiguredSize = size;
+            InDesignServerUrl = ConfigurationManager.AppSettings["InDesignServerUrl"];
+            InDesignRecommendationScript = ConfigurationManager.AppSettings["InDesignRecommendationScript"];
         }
 
         public bool EnablePrintingChannel { get; set; }
@@ -36,6 +38,10 @@ namespace PELSALIAJoinCMS.Core.Configuration
         /// The pixel budget of a preview image.
         /// </summary>
         public long MediaConfiguredSize { get; set; }
+
+        public string InDesignServerUrl { get; set; }
+
+        public string InDesignRecommendationScript { get; set; }
     }
 }
 

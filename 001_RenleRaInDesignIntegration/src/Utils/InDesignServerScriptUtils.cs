@@ -1,13 +1,13 @@
 /*
  * Asks InDesign Server to run the recommendation script: one RunScript SOAP request to the server
- * URL from appSettings InDesignServerUrl, naming the script from InDesignRecommendationScript, with
+ * URL of the add-on's settings, naming the script from the settings, with
  * the product IDs, the count and the order ID as script arguments.
  */
 using System.Collections.Generic;
-using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Xml.Linq;
+using PELSALIAJoinCMS.Core.Configuration;
 
 namespace PELSALIAJoinCMS.InDesignIntegration.Utils
 {
@@ -30,14 +30,14 @@ namespace PELSALIAJoinCMS.InDesignIntegration.Utils
             var envelope = new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "SOAP-ENV", Soap), new XAttribute(XNamespace.Xmlns + "IDSP", Idsp),
                 new XElement(Soap + "Body", new XElement(Idsp + "RunScript", new XElement("runScriptParameters",
                     new XElement("scriptLanguage", "javascript"),
-                    new XElement("scriptFile", ConfigurationManager.AppSettings["InDesignRecommendationScript"]),
+                    new XElement("scriptFile", AppConfig.Instance.InDesignRecommendationScript),
                     arguments.Select(x => new XElement("scriptArgs", new XElement("name", x.Key), new XElement("value", x.Value)))))));
 
             using (var client = new WebClient())
             {
                 client.Headers[HttpRequestHeader.ContentType] = "text/xml; charset=utf-8";
                 client.Headers["SOAPAction"] = "RunScript";
-                return client.UploadString(ConfigurationManager.AppSettings["InDesignServerUrl"], envelope.ToString());
+                return client.UploadString(AppConfig.Instance.InDesignServerUrl, envelope.ToString());
             }
         }
     }
