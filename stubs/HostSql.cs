@@ -60,11 +60,7 @@ namespace HostStubs {
 		private static SqliteCommand Command(SqliteConnection connection, string sql, object[] args) {
 			var command = new SqliteCommand(sql, connection);
 			for (var i = 0; i < args.Length; i += 2) {
-				var value = args[i + 1];
-				if (value is Guid) value = ((Guid)value).ToString("D");
-				else if (value is DateTime) value = ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-				else if (value is bool) value = (bool)value ? 1 : 0;
-				command.Parameters.AddWithValue((string)args[i], value ?? DBNull.Value);
+				command.Parameters.AddWithValue((string)args[i], DataService.ToDbValue(args[i + 1]));
 			}
 			return command;
 		}

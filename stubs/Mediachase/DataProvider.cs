@@ -88,12 +88,16 @@ namespace Mediachase.Data.Provider {
 			return LoadDataSet(new DataCommand { CommandType = CommandType.Text, CommandText = sql, Parameters = parameters }).DataSet.Tables[0];
 		}
 
-		private static object ToDbValue(object value) {
+		/// <summary>Guids as lowercase text, dates as ISO text, booleans as 0/1.</summary>
+		internal static object ToDbValue(object value) {
 			if (value == null) {
 				return DBNull.Value;
 			}
 			if (value is Guid) {
 				return ((Guid)value).ToString("D");
+			}
+			if (value is DateTime) {
+				return ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 			}
 			if (value is bool) {
 				return (bool)value ? 1 : 0;
