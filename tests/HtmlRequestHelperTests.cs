@@ -4,7 +4,10 @@ using System.Web.Mvc;
 using RenleRa.InDesignIntegration.Callback;
 using Xunit;
 
-public class HtmlRequestHelperTests {
+/// <summary>
+/// Views run in the site, so the site host starts first (it loads the settings before System.Web).
+/// </summary>
+public class HtmlRequestHelperTests : Host {
     private static HtmlHelper Request(string query, params string[] routeValues) {
         HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/shop?" + query, query), new HttpResponse(TextWriter.Null));
         var values = HttpContext.Current.Request.RequestContext.RouteData.Values;
