@@ -16,12 +16,10 @@ namespace EPiServer.Core {
 
 		public ContentReference(int id, int workId, string providerName) {
 			ID = id;
-			WorkID = workId;
 			ProviderName = string.IsNullOrEmpty(providerName) ? null : providerName;
 		}
 
 		public int ID { get; private set; }
-		public int WorkID { get; private set; }
 		public string ProviderName { get; private set; }
 
 		public static bool IsNullOrEmpty(ContentReference contentLink) {
@@ -85,15 +83,12 @@ namespace EPiServer.Framework.Blobs {
 		}
 	}
 
+	/// <summary>The add-on resolves it and calls nothing on it.</summary>
 	public interface IBlobFactory {
-		Blob GetBlob(Uri id);
 	}
 
 	[ServiceConfiguration(typeof(IBlobFactory), Lifecycle = ServiceInstanceScope.Singleton)]
 	public class BlobFactory : IBlobFactory {
-		public Blob GetBlob(Uri id) {
-			return new Blob(id);
-		}
 	}
 }
 
