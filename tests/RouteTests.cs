@@ -49,6 +49,7 @@ public class RouteTests : Host {
     [Fact]
     public void CatalogProductsAreActiveProductsInNoNode() {
         Assert.Equal(new[] { "P-105" }, Codes(Get("catalog/Fashion/products/1/10/Code/true")));
+        Assert.Equal(new[] { "P-105" }, Codes(Get("catalog/fashion/products/1/10/Code/true")));
     }
 
     [Fact]
@@ -88,6 +89,7 @@ public class RouteTests : Host {
         var page = Get("nodes/mens-shoes/entries/2/2/Code/true");
         Assert.Equal(new[] { "V-101", "V-102" }, Codes(page));
         Assert.Equal(4, (int)page["TotalCount"]);
+        Assert.Equal(new[] { "V-101", "V-102" }, Codes(Get("nodes/MENS-SHOES/entries/2/2/Code/true")));
         Assert.Equal(new[] { "V-101" }, Codes(Get("nodes/mens-shoes/entries/1/10/Code/true", "MColor_en == \"Red\"")));
         Assert.Equal(HttpStatusCode.NotFound, Send("nisapi/1.0/commerce/nodes/nope/entries/1/10/Code/true").StatusCode);
     }

@@ -91,7 +91,7 @@ namespace Mediachase.Commerce.Catalog {
 
 		/// <summary>The root nodes of the named catalogue.</summary>
 		public CatalogNodes GetCatalogNodes(string catalogName, CatalogNodeResponseGroup responseGroup) {
-			return Nodes("SELECT N.* FROM CatalogNode N INNER JOIN [Catalog] C ON C.CatalogId = N.CatalogId WHERE C.Name = @Name COLLATE NOCASE AND N.ParentNodeId = 0 ORDER BY N.SortOrder",
+			return Nodes("SELECT N.* FROM CatalogNode N INNER JOIN [Catalog] C ON C.CatalogId = N.CatalogId WHERE C.Name = @Name AND N.ParentNodeId = 0 ORDER BY N.SortOrder",
 				"Name", catalogName);
 		}
 

@@ -145,7 +145,7 @@ namespace Mediachase.Commerce.Markets {
 		}
 
 		public IMarket GetMarket(MarketId marketId) {
-			return Markets("SELECT MarketId, IsEnabled FROM Market WHERE MarketId = @id COLLATE NOCASE", "@id", marketId.Value).FirstOrDefault();
+			return Markets("SELECT MarketId, IsEnabled FROM Market WHERE MarketId = @id", "@id", marketId.Value).FirstOrDefault();
 		}
 
 		private static List<IMarket> Markets(string sql, params object[] args) {

@@ -6,6 +6,6 @@ WITH entries AS (SELECT CE.CatalogEntryId, COUNT(*) OVER() AS intTotalHits, ROW_
     CASE WHEN @SortAsc = 0 THEN CASE lower(@SortBy) WHEN 'name' THEN CE.Name WHEN 'code' THEN CE.Code WHEN 'startdate' THEN CE.StartDate
       WHEN 'enddate' THEN CE.EndDate ELSE CE.CatalogEntryId END END DESC, CE.CatalogEntryId) AS RowNumber
   FROM CatalogEntry CE INNER JOIN [Catalog] C ON C.CatalogId = CE.CatalogId
-  WHERE C.Name = @CatalogName COLLATE NOCASE AND (@ReturnInactive = 1 OR CE.IsActive = 1))
+  WHERE C.Name = @CatalogName AND (@ReturnInactive = 1 OR CE.IsActive = 1))
 SELECT CatalogEntryId, intTotalHits FROM entries
 WHERE RowNumber > (@StartPage - 1) * @PageSize AND RowNumber <= @StartPage * @PageSize ORDER BY RowNumber;
