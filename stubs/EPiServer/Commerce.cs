@@ -22,7 +22,6 @@ namespace EPiServer.Commerce.Catalog.ContentTypes {
 	public class EntryContentBase : IContent {
 		public string Name { get; set; }
 		public ContentReference ContentLink { get; set; }
-		public string Code { get; set; }
 	}
 
 	public class ProductContent : EntryContentBase {
@@ -63,7 +62,7 @@ namespace EPiServer.Commerce.Catalog.Linking {
 		}
 
 		private static IEnumerable<ContentReference> Links(string sql, ContentReference link) {
-			return HostSql.Query(sql, "@id", link.ID, "@type", "ProductVariation").Select(x => new ContentReference(Convert.ToInt32(x[0]), 0, "CatalogContent")).ToList();
+			return HostSql.Query(sql, "@id", link.ID, "@type", "ProductVariation").Select(x => new ContentReference(Convert.ToInt32(x[0]), "CatalogContent")).ToList();
 		}
 	}
 }
@@ -84,14 +83,11 @@ namespace EPiServer.Commerce.Marketing {
 	}
 
 	public class DiscountedEntry {
-		public ContentReference EntryLink { get; set; }
 		public IList<DiscountPrice> DiscountPrices { get; set; }
 	}
 
 	public class DiscountPrice {
-		public Money DefaultPrice { get; set; }
 		public Money Price { get; set; }
-		public string PromotionName { get; set; }
 	}
 
 	/// <summary>
@@ -103,8 +99,7 @@ namespace EPiServer.Commerce.Marketing {
 		public IEnumerable<DiscountedEntry> GetDiscountPrices(IEnumerable<ContentReference> entryLinks, IMarket market, Currency marketCurrency, ReferenceConverter referenceConverter, ILineItemCalculator lineItemCalculator) {
 			var now = DateTime.UtcNow;
 			return entryLinks.Select(link => new DiscountedEntry {
-				EntryLink = link,
-				DiscountPrices = HostSql.Query("SELECT P.UnitPrice, R.PercentOff, R.Name FROM CatalogEntry E"
+				DiscountPrices = HostSql.Query("SELECT P.UnitPrice, R.PercentOff FROM CatalogEntry E"
 					+ " INNER JOIN PriceDetail P ON P.CatalogEntryCode = E.Code"
 					+ " INNER JOIN Promotion R ON (R.EntryCode IS NULL OR R.EntryCode = E.Code) AND (R.MarketId IS NULL OR R.MarketId = P.MarketId)"
 					+ " WHERE E.CatalogEntryId = @id AND P.MarketId = @market AND P.CurrencyCode = @currency AND R.IsActive = 1"
@@ -113,9 +108,7 @@ namespace EPiServer.Commerce.Marketing {
 					.Select(x => {
 						var price = Convert.ToDecimal(x[0]);
 						return new DiscountPrice {
-							DefaultPrice = new Money(price, marketCurrency),
-							Price = new Money(Math.Round(price * (100 - Convert.ToDecimal(x[1])) / 100, 2), marketCurrency),
-							PromotionName = (string)x[2]
+							Price = new Money(Math.Round(price * (100 - Convert.ToDecimal(x[1])) / 100, 2), marketCurrency)
 						};
 					}).ToList()
 			}).ToList();

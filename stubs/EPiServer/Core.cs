@@ -7,14 +7,14 @@ namespace EPiServer.Core {
 	using System;
 	using EPiServer.Framework.Blobs;
 
-	/// <summary>CMS content is new ContentReference(ContentId); a catalogue entry is (CatalogEntryId, 0, "CatalogContent").</summary>
+	/// <summary>CMS content is new ContentReference(ContentId); a catalogue entry is (CatalogEntryId, "CatalogContent").</summary>
 	public class ContentReference {
 		public static readonly ContentReference EmptyReference = new ContentReference(0);
 
-		public ContentReference(int id) : this(id, 0, null) {
+		public ContentReference(int id) : this(id, null) {
 		}
 
-		public ContentReference(int id, int workId, string providerName) {
+		public ContentReference(int id, string providerName) {
 			ID = id;
 			ProviderName = string.IsNullOrEmpty(providerName) ? null : providerName;
 		}
@@ -96,12 +96,9 @@ namespace EPiServer.Globalization {
 	using System.Globalization;
 
 	public static class ContentLanguage {
-		private static CultureInfo _preferred;
-
-		/// <summary>The culture set by the host, else the current UI culture.</summary>
+		/// <summary>The current UI culture.</summary>
 		public static CultureInfo PreferredCulture {
-			get { return _preferred ?? CultureInfo.CurrentUICulture; }
-			set { _preferred = value; }
+			get { return CultureInfo.CurrentUICulture; }
 		}
 	}
 }
@@ -154,18 +151,17 @@ namespace EPiServer {
 				return null;
 			}
 			if (contentLink.ProviderName == "CatalogContent") {
-				var row = HostSql.Query("SELECT E.Code, E.Name, E.ClassTypeId, M.Name FROM CatalogEntry E LEFT JOIN MetaClass M ON M.MetaClassId = E.MetaClassId WHERE E.CatalogEntryId = @id",
+				var row = HostSql.Query("SELECT E.Name, E.ClassTypeId, M.Name FROM CatalogEntry E LEFT JOIN MetaClass M ON M.MetaClassId = E.MetaClassId WHERE E.CatalogEntryId = @id",
 					"@id", contentLink.ID).FirstOrDefault();
 				if (row == null) {
 					return null;
 				}
 				// The site's typed class for the entry's meta class, else the plain class of its entry type.
-				var type = ContentTypeModelRepository.ModelTypeOf((string)row[3])
-					?? ((string)row[2] == "Variation" ? typeof(VariationContent) : (string)row[2] == "Product" ? typeof(ProductContent) : typeof(EntryContentBase));
+				var type = ContentTypeModelRepository.ModelTypeOf((string)row[2])
+					?? ((string)row[1] == "Variation" ? typeof(VariationContent) : (string)row[1] == "Product" ? typeof(ProductContent) : typeof(EntryContentBase));
 				var entry = (EntryContentBase)Activator.CreateInstance(type);
-				entry.Code = (string)row[0];
-				entry.Name = (string)row[1];
-				entry.ContentLink = new ContentReference(contentLink.ID, 0, "CatalogContent");
+				entry.Name = (string)row[0];
+				entry.ContentLink = new ContentReference(contentLink.ID, "CatalogContent");
 				return entry;
 			}
 			var cms = HostSql.Query(Columns + "WHERE ContentId = @id", "@id", contentLink.ID).FirstOrDefault();

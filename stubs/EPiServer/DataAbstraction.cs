@@ -13,15 +13,12 @@ namespace EPiServer.DataAbstraction {
 	using HostStubs;
 
 	public class ContentType {
-		public int ID { get; set; }
-		public string Name { get; set; }
 		/// <summary>The site's typed class, or null when the site declares none.</summary>
 		public Type ModelType { get; set; }
 		public IList<PropertyDefinition> PropertyDefinitions { get; set; }
 	}
 
 	public class PropertyDefinition {
-		public int ID { get; set; }
 		public string Name { get; set; }
 		public int ContentTypeID { get; set; }
 
@@ -48,8 +45,6 @@ namespace EPiServer.DataAbstraction {
 			}
 			var id = Convert.ToInt32(row[0]);
 			return new ContentType {
-				ID = id,
-				Name = (string)row[1],
 				ModelType = ContentTypeModelRepository.ModelTypeOf((string)row[1]),
 				PropertyDefinitions = ServiceLocator.Current.GetInstance<IPropertyDefinitionRepository>().List(id)
 			};
@@ -59,8 +54,8 @@ namespace EPiServer.DataAbstraction {
 	[ServiceConfiguration(typeof(IPropertyDefinitionRepository))]
 	public class PropertyDefinitionRepository : IPropertyDefinitionRepository {
 		public IList<PropertyDefinition> List(int contentTypeId) {
-			return HostSql.Query("SELECT F.MetaFieldId, F.Name FROM MetaClassMetaFieldRelation R INNER JOIN MetaField F ON F.MetaFieldId = R.MetaFieldId WHERE R.MetaClassId = @id ORDER BY F.MetaFieldId",
-				"@id", contentTypeId).Select(x => new PropertyDefinition { ID = Convert.ToInt32(x[0]), Name = (string)x[1], ContentTypeID = contentTypeId }).ToList();
+			return HostSql.Query("SELECT F.Name FROM MetaClassMetaFieldRelation R INNER JOIN MetaField F ON F.MetaFieldId = R.MetaFieldId WHERE R.MetaClassId = @id ORDER BY F.MetaFieldId",
+				"@id", contentTypeId).Select(x => new PropertyDefinition { Name = (string)x[0], ContentTypeID = contentTypeId }).ToList();
 		}
 	}
 }
@@ -99,12 +94,11 @@ namespace EPiServer.DataAbstraction.RuntimeModel {
 		public PropertyDefinitionModel GetPropertyModel(int contentTypeId, PropertyDefinition propertyDefinition) {
 			var contentType = ServiceLocator.Current.GetInstance<IContentTypeRepository>().Load(contentTypeId.ToString());
 			var property = contentType == null || contentType.ModelType == null ? null : contentType.ModelType.GetProperty(propertyDefinition.Name);
-			return property == null ? null : new PropertyDefinitionModel { Name = property.Name, Attributes = new AttributeSet(property.GetCustomAttributes(true).OfType<Attribute>()) };
+			return property == null ? null : new PropertyDefinitionModel { Attributes = new AttributeSet(property.GetCustomAttributes(true).OfType<Attribute>()) };
 		}
 	}
 
 	public class PropertyDefinitionModel {
-		public string Name { get; set; }
 		public AttributeSet Attributes { get; set; }
 	}
 

@@ -4,13 +4,9 @@
  * back are the products that hold the variants bought.
  */
 namespace EPiServer.Recommendations.Tracking.Data {
-	using System;
 	using System.Collections.Generic;
 
 	public class TrackingData {
-		public string PageType { get; set; }
-		public Guid CustomerId { get; set; }
-		public int OrderGroupId { get; set; }
 		public IList<string> LineItemCodes { get; set; }
 	}
 
@@ -19,7 +15,6 @@ namespace EPiServer.Recommendations.Tracking.Data {
 	}
 
 	public class RecommendationsResponseData {
-		public string Widget { get; set; }
 		public IEnumerable<RecommendationData> Recs { get; set; }
 	}
 
@@ -54,7 +49,7 @@ namespace EPiServer.Recommendations.Tracking {
 				"@type", "ProductVariation", "@code", code).Select(x => (string)x[0])).Distinct().ToList();
 			return new TrackingResponseData {
 				SmartRecs = new[] {
-					new RecommendationsResponseData { Widget = trackingData.PageType, Recs = codes.Select(x => new RecommendationData { RefCode = x }).ToList() }
+					new RecommendationsResponseData { Recs = codes.Select(x => new RecommendationData { RefCode = x }).ToList() }
 				}
 			};
 		}
@@ -70,14 +65,12 @@ namespace EPiServer.Recommendations.Commerce.Tracking {
 
 	public class TrackingDataFactory {
 		public virtual TrackingData CreateCheckoutTrackingData(HttpContextBase httpContext) {
-			var data = new TrackingData { PageType = "checkout", LineItemCodes = new string[0] };
+			var data = new TrackingData { LineItemCodes = new string[0] };
 			var user = httpContext == null ? null : httpContext.User;
 			Guid customerId;
 			if (user != null && user.Identity != null && Guid.TryParse(user.Identity.Name, out customerId)) {
-				data.CustomerId = customerId;
 				var order = PurchaseOrder.GetMostRecentPurchaseOrder(customerId);
 				if (order != null) {
-					data.OrderGroupId = order.OrderGroupId;
 					data.LineItemCodes = order.LineItems.Select(x => x.Code).ToList();
 				}
 			}

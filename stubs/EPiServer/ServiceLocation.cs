@@ -26,12 +26,6 @@ namespace EPiServer.ServiceLocation {
 
 		public static ServiceLocator Current { get; set; } = new ServiceLocator();
 
-		/// <summary>Registers an instance, or a type built anew on each request, for a service type.</summary>
-		public void Register(Type service, object instanceOrType) {
-			var type = instanceOrType as Type;
-			Add(service, type != null ? () => Activator.CreateInstance(type) : (Func<object>)(() => instanceOrType));
-		}
-
 		/// <summary>Registers every [ServiceConfiguration] class of the assembly for its service types.</summary>
 		public void RegisterConfigured(Assembly assembly) {
 			foreach (var type in assembly.GetTypes().Where(t => t.IsClass && !t.IsAbstract)) {

@@ -132,7 +132,7 @@ namespace EPiServer.Web.Routing {
 				var entry = HostSql.Query("SELECT E.CatalogEntryId, C.Name, E.Code FROM CatalogEntry E INNER JOIN [Catalog] C ON C.CatalogId = E.CatalogId WHERE lower(E.Code) = @code",
 					"@code", segments[1]).FirstOrDefault(x => Segment(x[1]) == segments[0] && Segment(x[2]) == segments[1]);
 				if (entry != null) {
-					return loader.Get<IContent>(new ContentReference(Convert.ToInt32(entry[0]), 0, "CatalogContent"));
+					return loader.Get<IContent>(new ContentReference(Convert.ToInt32(entry[0]), "CatalogContent"));
 				}
 			}
 			var id = HostSql.Scalar("SELECT ContentId FROM Content WHERE ParentId IS NULL OR ParentId = 0");

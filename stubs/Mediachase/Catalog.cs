@@ -103,19 +103,19 @@ namespace Mediachase.Commerce.Catalog {
 		public CatalogNodeDto GetCatalogNodeDto(int catalogNodeId) {
 			var dto = new CatalogNodeDto();
 			dto.CatalogNode.AddRange(Rows("SELECT * FROM CatalogNode WHERE CatalogNodeId = @Id", "Id", catalogNodeId)
-				.Select(x => new CatalogNodeDto.CatalogNodeRow { CatalogNodeId = catalogNodeId, MetaClassId = Int(x, "MetaClassId"), SortOrder = Int(x, "SortOrder") }));
+				.Select(x => new CatalogNodeDto.CatalogNodeRow { MetaClassId = Int(x, "MetaClassId"), SortOrder = Int(x, "SortOrder") }));
 			return dto;
 		}
 
 		private static CatalogDto LoadCatalogs(string where, int catalogId) {
 			var dto = new CatalogDto();
 			dto.Catalog.AddRange(Rows("SELECT * FROM [Catalog] WHERE " + where + " ORDER BY SortOrder", "Id", catalogId).Select(x => new CatalogDto.CatalogRow {
-				CatalogId = Int(x, "CatalogId"), Name = Text(x, "Name"), StartDate = Date(x, "StartDate"), EndDate = Date(x, "EndDate"),
+				Name = Text(x, "Name"), StartDate = Date(x, "StartDate"), EndDate = Date(x, "EndDate"),
 				IsActive = Int(x, "IsActive") == 1, IsPrimary = Int(x, "IsPrimary") == 1, SortOrder = Int(x, "SortOrder"),
 				DefaultCurrency = Text(x, "DefaultCurrency"), DefaultLanguage = Text(x, "DefaultLanguage"), WeightBase = Text(x, "WeightBase")
 			}));
 			dto.CatalogLanguage.AddRange(Rows("SELECT * FROM CatalogLanguage WHERE " + where + " ORDER BY CatalogId, LanguageCode", "Id", catalogId)
-				.Select(x => new CatalogDto.CatalogLanguageRow { CatalogId = Int(x, "CatalogId"), LanguageCode = Text(x, "LanguageCode") }));
+				.Select(x => new CatalogDto.CatalogLanguageRow { LanguageCode = Text(x, "LanguageCode") }));
 			return dto;
 		}
 
@@ -175,7 +175,7 @@ namespace Mediachase.Commerce.Catalog {
 	public class ReferenceConverter {
 		public ContentReference GetContentLink(string code) {
 			var rows = DataService.Query("SELECT CatalogEntryId FROM CatalogEntry WHERE Code = @Code", "Code", code).Rows;
-			return rows.Count == 0 ? ContentReference.EmptyReference : new ContentReference((int)rows[0][0], 0, "CatalogContent");
+			return rows.Count == 0 ? ContentReference.EmptyReference : new ContentReference((int)rows[0][0], "CatalogContent");
 		}
 	}
 

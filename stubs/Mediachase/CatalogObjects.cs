@@ -102,7 +102,6 @@ namespace Mediachase.Commerce.Catalog.Dto {
 		public List<CatalogLanguageRow> CatalogLanguage { get; } = new List<CatalogLanguageRow>();
 
 		public class CatalogRow {
-			public int CatalogId { get; set; }
 			public string Name { get; set; }
 			public DateTime StartDate { get; set; }
 			public DateTime EndDate { get; set; }
@@ -115,7 +114,6 @@ namespace Mediachase.Commerce.Catalog.Dto {
 		}
 
 		public class CatalogLanguageRow {
-			public int CatalogId { get; set; }
 			public string LanguageCode { get; set; }
 		}
 	}
@@ -124,7 +122,6 @@ namespace Mediachase.Commerce.Catalog.Dto {
 		public List<CatalogNodeRow> CatalogNode { get; } = new List<CatalogNodeRow>();
 
 		public class CatalogNodeRow {
-			public int CatalogNodeId { get; set; }
 			public int MetaClassId { get; set; }
 			public int SortOrder { get; set; }
 		}
@@ -157,10 +154,7 @@ namespace Mediachase.Commerce.Catalog.Managers {
 		}
 
 		public CatalogEntryResponseGroup(ResponseGroup responseGroups) {
-			ResponseGroups = responseGroups;
 		}
-
-		public ResponseGroup ResponseGroups { get; private set; }
 	}
 
 	/// <summary>The parts of a node to load; the stand-in always loads them all.</summary>
@@ -169,10 +163,7 @@ namespace Mediachase.Commerce.Catalog.Managers {
 		public enum ResponseGroup { CatalogNodeInfo = 1, Children = 2, Assets = 4, CatalogNodeList = 8, CatalogNodeFull = 15 }
 
 		public CatalogNodeResponseGroup(ResponseGroup responseGroups) {
-			ResponseGroups = responseGroups;
 		}
-
-		public ResponseGroup ResponseGroups { get; private set; }
 	}
 
 	public static class CatalogTaxManager {

@@ -16,12 +16,10 @@ namespace Mediachase.Data.Provider {
 		public DataParameter(string name, object value, DataParameterType type) {
 			Name = name;
 			Value = value;
-			DataType = type;
 		}
 
 		public string Name { get; set; }
 		public object Value { get; set; }
-		public DataParameterType DataType { get; set; }
 	}
 
 	public class DataParameters : List<DataParameter> { }

@@ -77,7 +77,7 @@ namespace Mediachase.Commerce {
 		}
 	}
 
-	public struct Money : IComparable<Money>, IComparable {
+	public struct Money : IComparable<Money> {
 		public Money(decimal amount, Currency currency) {
 			Amount = amount;
 			Currency = currency;
@@ -92,10 +92,6 @@ namespace Mediachase.Commerce {
 				throw new ArgumentException("Money in different currencies can not be compared.");
 			}
 			return Amount.CompareTo(other.Amount);
-		}
-
-		public int CompareTo(object obj) {
-			return CompareTo((Money)obj);
 		}
 
 		public static bool operator ==(Money a, Money b) {

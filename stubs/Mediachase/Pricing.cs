@@ -16,15 +16,13 @@ namespace Mediachase.Commerce.Pricing {
 	using Mediachase.Commerce.Catalog;
 	using PriceType = Mediachase.Commerce.Pricing.CustomerPricing.PriceType;
 
-	/// <summary>Whom a price is for: a price type and, for a customer or price group, its code.</summary>
+	/// <summary>Whom a price is for: its price type.</summary>
 	public class CustomerPricingInfo {
-		public CustomerPricingInfo(PriceType priceTypeId, string priceCode) {
+		public CustomerPricingInfo(PriceType priceTypeId) {
 			PriceTypeId = priceTypeId;
-			PriceCode = priceCode;
 		}
 
 		public PriceType PriceTypeId { get; private set; }
-		public string PriceCode { get; private set; }
 	}
 
 	public interface IPriceValue {
@@ -58,14 +56,14 @@ namespace Mediachase.Commerce.Pricing {
 	[ServiceConfiguration(typeof(IPriceService))]
 	public class PriceService : IPriceService {
 		public IEnumerable<IPriceValue> GetPrices(MarketId market, DateTime validOn, CatalogKey catalogKey, PriceFilter filter) {
-			return HostSql.Query("SELECT MarketId, CurrencyCode, PriceTypeId, PriceCode, ValidFrom, ValidUntil, UnitPrice FROM PriceDetail"
+			return HostSql.Query("SELECT MarketId, CurrencyCode, PriceTypeId, ValidFrom, ValidUntil, UnitPrice FROM PriceDetail"
 				+ " WHERE CatalogEntryCode = @code AND (@market = '' OR MarketId = @market) AND ValidFrom <= @on AND (ValidUntil IS NULL OR ValidUntil > @on) ORDER BY PriceValueId",
 				"@code", catalogKey.CatalogEntryCode, "@market", market.Value, "@on", validOn).Select(x => (IPriceValue)new PriceValue {
 					MarketId = new MarketId((string)x[0]),
-					UnitPrice = new Money(Convert.ToDecimal(x[6]), new Currency((string)x[1])),
-					CustomerPricing = new CustomerPricingInfo((PriceType)Convert.ToInt32(x[2]), (string)x[3] ?? string.Empty),
-					ValidFrom = HostSql.Date(x[4]),
-					ValidUntil = x[5] == null ? (DateTime?)null : HostSql.Date(x[5])
+					UnitPrice = new Money(Convert.ToDecimal(x[5]), new Currency((string)x[1])),
+					CustomerPricing = new CustomerPricingInfo((PriceType)Convert.ToInt32(x[2])),
+					ValidFrom = HostSql.Date(x[3]),
+					ValidUntil = x[4] == null ? (DateTime?)null : HostSql.Date(x[4])
 				}).ToList();
 		}
 	}
@@ -76,7 +74,6 @@ namespace Mediachase.Commerce.Pricing {
 
 	public class PriceTypeDefinition {
 		public PriceType PriceTypeId { get; set; }
-		public string Name { get; set; }
 		public string Description { get; set; }
 	}
 
@@ -87,8 +84,8 @@ namespace Mediachase.Commerce.Pricing {
 		}
 
 		private PriceTypeConfiguration() {
-			PriceTypeDefinitions = HostSql.Query("SELECT PriceTypeId, Name, Description FROM PriceType ORDER BY PriceTypeId")
-				.Select(x => new PriceTypeDefinition { PriceTypeId = (PriceType)Convert.ToInt32(x[0]), Name = (string)x[1], Description = (string)x[2] })
+			PriceTypeDefinitions = HostSql.Query("SELECT PriceTypeId, Description FROM PriceType ORDER BY PriceTypeId")
+				.Select(x => new PriceTypeDefinition { PriceTypeId = (PriceType)Convert.ToInt32(x[0]), Description = (string)x[1] })
 				.ToDictionary(x => x.PriceTypeId);
 		}
 
