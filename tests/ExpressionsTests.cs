@@ -39,6 +39,7 @@ public class ExpressionsTests {
     [Theory]
     [InlineData("(1 + 2")]
     [InlineData("1 $ 2")]
+    [InlineData("##00:30:00")]
     public void SyntaxErrorIsExpressionsException(string formula) {
         var ex = Assert.Throws<ExpressionsException>(() => VisualBasicParser.Parse(formula));
         Assert.Equal(ExpressionsExceptionType.SyntaxError, ex.Type);
@@ -88,5 +89,9 @@ public class ExpressionsTests {
         Assert.Equal('a', Vb("\"abc\"c"));
         Assert.Equal("say \"hi\"", Vb("\"say \"\"hi\"\"\""));
         Assert.Equal(new DateTime(2020, 1, 31), Vb("#2020-01-31#"));
+        Assert.Equal(new TimeSpan(1, 2, 3, 4), Vb("##1.02:03:04#"));
+        var context = new ExpressionContext(new Import[0]);
+        context.Variables.Add("Start", new DateTime(2020, 1, 31, 8, 0, 0));
+        Assert.Equal(new DateTime(2020, 1, 31, 8, 30, 0), Vb("Start + ##00:30:00#", context));
     }
 }

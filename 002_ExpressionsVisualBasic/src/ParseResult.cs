@@ -1,3 +1,7 @@
+/*
+ * What a parse hands back: the expression tree with the identifiers it referenced. A failed parse
+ * throws an ExpressionsException typed SyntaxError, an unknown variable one typed UndefinedName.
+ */
 using System;
 using Expressions.Ast;
 
@@ -18,7 +22,10 @@ public enum ExpressionsExceptionType {
 }
 
 public class ExpressionsException : Exception {
-    public ExpressionsException(string message, ExpressionsExceptionType type, Exception innerException = null)
+    public ExpressionsException(
+            string message,
+            ExpressionsExceptionType type,
+            Exception innerException = null)
         : base(message, innerException) {
         Type = type;
     }

@@ -16,7 +16,8 @@ internal class VisualBasicEvaluator {
     private static readonly Dictionary<string, Type> TypeKeywords
         = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase) {
             { "Boolean", typeof(bool) }, { "Byte", typeof(byte) }, { "Char", typeof(char) },
-            { "Date", typeof(DateTime) }, { "Decimal", typeof(decimal) }, { "Double", typeof(double) },
+            { "Date", typeof(DateTime) }, { "Decimal", typeof(decimal) },
+            { "Double", typeof(double) },
             { "Integer", typeof(int) }, { "Long", typeof(long) }, { "Object", typeof(object) },
             { "SByte", typeof(sbyte) }, { "Short", typeof(short) }, { "Single", typeof(float) },
             { "String", typeof(string) }, { "UInteger", typeof(uint) }, { "ULong", typeof(ulong) },
@@ -82,14 +83,21 @@ internal class VisualBasicEvaluator {
 
         var member = node as MemberAccess;
         if (member != null) {
-            return InvokeMember(member.Operand, member.Name, BindingFlags.GetProperty | BindingFlags.GetField, null);
+            return InvokeMember(
+                member.Operand,
+                member.Name,
+                BindingFlags.GetProperty | BindingFlags.GetField,
+                null
+            );
         }
 
         var call = node as MethodCall;
         if (call != null) {
             var method = call.Operand as MemberAccess;
             if (method == null) {
-                throw new NotSupportedException("Only methods of a value or an imported type can be called");
+                throw new NotSupportedException(
+                    "Only methods of a value or an imported type can be called"
+                );
             }
             return InvokeMember(
                 method.Operand,
@@ -132,7 +140,8 @@ internal class VisualBasicEvaluator {
             case ExpressionType.Multiply: return a * b;
             case ExpressionType.Modulo: return a % b;
             case ExpressionType.Concat: return String.Concat(left, right);
-            case ExpressionType.Power: return Math.Pow(Convert.ToDouble(left), Convert.ToDouble(right));
+            case ExpressionType.Power:
+                return Math.Pow(Convert.ToDouble(left), Convert.ToDouble(right));
             case ExpressionType.Divide:
                 if (left is decimal || right is decimal) {
                     return a / b;
@@ -178,7 +187,9 @@ internal class VisualBasicEvaluator {
             type = FindImport(node.Type.Name) ?? Type.GetType(node.Type.Name, true, true);
         }
         if (node.Type.ArrayIndex > 0) {
-            type = node.Type.ArrayIndex == 1 ? type.MakeArrayType() : type.MakeArrayType(node.Type.ArrayIndex);
+            type = node.Type.ArrayIndex == 1
+                ? type.MakeArrayType()
+                : type.MakeArrayType(node.Type.ArrayIndex);
         }
 
         if (value == null || type.IsInstanceOfType(value)) {
@@ -236,11 +247,21 @@ internal class VisualBasicEvaluator {
     /// </summary>
     private static object ParseNumber(UnparsedNumber number) {
         if (number.Type == typeof(char)) {
-            return (char)UInt16.Parse(number.Value, number.NumberStyles, CultureInfo.InvariantCulture);
+            return (char)UInt16.Parse(
+                number.Value,
+                number.NumberStyles,
+                CultureInfo.InvariantCulture
+            );
         }
         return number.Type
-            .GetMethod("Parse", new[] { typeof(string), typeof(NumberStyles), typeof(IFormatProvider) })
-            .Invoke(null, new object[] { number.Value, number.NumberStyles, CultureInfo.InvariantCulture });
+            .GetMethod(
+                "Parse",
+                new[] { typeof(string), typeof(NumberStyles), typeof(IFormatProvider) }
+            )
+            .Invoke(
+                null,
+                new object[] { number.Value, number.NumberStyles, CultureInfo.InvariantCulture }
+            );
     }
 }
 }

@@ -1,9 +1,9 @@
 /*
  * Hand-written lexer for the parser's token types. Keywords ignore case as in VB, white space goes
  * to the hidden channel, and literal tokens keep the text the parser's Parse* helpers cut up:
- * dates and strings with their delimiters, characters as "a"c, numbers with their type suffix. A
- * hex literal's text is only the digits and suffix after &H. The first bad character ends the
- * parse as a SyntaxError.
+ * dates (#...#), time spans (##...#) and strings with their delimiters, characters as "a"c,
+ * numbers with their type suffix. A hex literal's text is only the digits and suffix after &H. The
+ * first bad character ends the parse as a SyntaxError.
  */
 using System;
 using System.Collections.Generic;
@@ -28,8 +28,7 @@ internal class VisualBasicLexer : Lexer {
             { "Xor", VisualBasicParser.XOR }
         };
 
-    // Single-character operators in the order of the parser's T__33..T__48 literals, without the
-    // two-character ones.
+    // Single-character operators in the order of the parser's T__33..T__41 literals.
     private const string Operators = "%&()*+,-/";
 
     public VisualBasicLexer(ICharStream input)
@@ -40,7 +39,8 @@ internal class VisualBasicLexer : Lexer {
         int c = input.LA(1);
 
         if (Char.IsWhiteSpace((char)c)) {
-            while (input.LA(1) != CharStreamConstants.EndOfFile && Char.IsWhiteSpace((char)input.LA(1))) {
+            while (input.LA(1) != CharStreamConstants.EndOfFile &&
+                Char.IsWhiteSpace((char)input.LA(1))) {
                 input.Consume();
             }
             state.type = VisualBasicParser.WS;
@@ -51,12 +51,15 @@ internal class VisualBasicLexer : Lexer {
                 input.Consume();
             }
             int keyword;
-            state.type = Keywords.TryGetValue(Text, out keyword) ? keyword : VisualBasicParser.IDENTIFIER;
+            state.type = Keywords.TryGetValue(Text, out keyword)
+                ? keyword
+                : VisualBasicParser.IDENTIFIER;
         }
         else if (IsDigit(c) || (c == '.' && IsDigit(input.LA(2)))) {
             Number();
         }
-        else if (c == '&' && (input.LA(2) == 'H' || input.LA(2) == 'h') && Uri.IsHexDigit((char)input.LA(3))) {
+        else if (c == '&' && (input.LA(2) == 'H' || input.LA(2) == 'h') &&
+            Uri.IsHexDigit((char)input.LA(3))) {
             input.Consume();
             input.Consume();
             int start = input.Index;
@@ -85,6 +88,11 @@ internal class VisualBasicLexer : Lexer {
         }
         else if (c == '#') {
             input.Consume();
+            // A second '#' makes a time span; either kind ends at the next '#'.
+            bool timeSpan = input.LA(1) == '#';
+            if (timeSpan) {
+                input.Consume();
+            }
             while (input.LA(1) != '#') {
                 if (input.LA(1) == CharStreamConstants.EndOfFile) {
                     throw new MismatchedTokenException('#', input);
@@ -92,7 +100,9 @@ internal class VisualBasicLexer : Lexer {
                 input.Consume();
             }
             input.Consume();
-            state.type = VisualBasicParser.DATETIME_LITERAL;
+            state.type = timeSpan
+                ? VisualBasicParser.TIMESPAN_LITERAL
+                : VisualBasicParser.DATETIME_LITERAL;
         }
         else {
             input.Consume();
@@ -136,8 +146,9 @@ internal class VisualBasicLexer : Lexer {
             ConsumeDigits();
             type = VisualBasicParser.FLOATING_POINT_LITERAL;
         }
-        if ((input.LA(1) == 'e' || input.LA(1) == 'E') &&
-            (IsDigit(input.LA(2)) || ((input.LA(2) == '+' || input.LA(2) == '-') && IsDigit(input.LA(3))))) {
+        if ((input.LA(1) == 'e' || input.LA(1) == 'E') && (
+            IsDigit(input.LA(2)) ||
+            ((input.LA(2) == '+' || input.LA(2) == '-') && IsDigit(input.LA(3))))) {
             input.Consume();
             input.Consume();
             ConsumeDigits();
