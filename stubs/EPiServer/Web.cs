@@ -129,7 +129,7 @@ namespace EPiServer.Web.Routing {
 			var segments = path.Split('?', '#')[0].Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
 			var loader = ServiceLocator.Current.GetInstance<IContentLoader>();
 			if (segments.Length == 2) {
-				var entry = HostSql.Query("SELECT E.CatalogEntryId, C.Name, E.Code FROM CatalogEntry E INNER JOIN [Catalog] C ON C.CatalogId = E.CatalogId WHERE lower(E.Code) = @code",
+				var entry = HostSql.Query("SELECT E.CatalogEntryId, C.Name, E.Code FROM CatalogEntry E INNER JOIN [Catalog] C ON C.CatalogId = E.CatalogId WHERE E.Code = @code",
 					"@code", segments[1]).FirstOrDefault(x => Segment(x[1]) == segments[0] && Segment(x[2]) == segments[1]);
 				if (entry != null) {
 					return loader.Get<IContent>(new ContentReference(Convert.ToInt32(entry[0]), "CatalogContent"));

@@ -94,7 +94,7 @@ namespace Mediachase.MetaDataPlus {
 			}
 			var language = context.UseCurrentThreadCulture ? CultureInfo.CurrentUICulture.Name : context.Language;
 			var rows = DataService.Query("SELECT MetaFieldId, DictKey, Value FROM MetaValue WHERE MetaClassId = @Class AND ObjectId = @Object"
-				+ " AND lower(Language) = lower(@Language) ORDER BY rowid", "Class", metaClass.Id, "Object", objectId, "Language", language).Rows.Cast<DataRow>().ToList();
+				+ " AND Language = @Language ORDER BY rowid", "Class", metaClass.Id, "Object", objectId, "Language", language).Rows.Cast<DataRow>().ToList();
 			var result = new MetaObject();
 			foreach (var field in metaClass.MetaFields) {
 				var values = rows.Where(x => (int)x["MetaFieldId"] == field.Id).ToList();

@@ -9,7 +9,7 @@ CREATE TABLE MetaClass (MetaClassId INT PRIMARY KEY, Name TEXT COLLATE NOCASE, F
 CREATE TABLE MetaField (MetaFieldId INT PRIMARY KEY, Name TEXT, DataType TEXT, IsUser INT);
 CREATE TABLE MetaClassMetaFieldRelation (MetaClassId INT, MetaFieldId INT);
 -- One row a value: a multi-value field has a row per value, a string dictionary a row per key.
-CREATE TABLE MetaValue (MetaClassId INT, ObjectId INT, MetaFieldId INT, Language TEXT, DictKey TEXT, Value TEXT);
+CREATE TABLE MetaValue (MetaClassId INT, ObjectId INT, MetaFieldId INT, Language TEXT COLLATE NOCASE, DictKey TEXT, Value TEXT);
 CREATE TABLE CatalogNode (CatalogNodeId INT PRIMARY KEY, CatalogId INT, ApplicationId TEXT, ParentNodeId INT, Code TEXT COLLATE NOCASE,
   Name TEXT, StartDate TEXT, EndDate TEXT, IsActive INT, SortOrder INT, MetaClassId INT);
 CREATE TABLE CatalogEntry (CatalogEntryId INT PRIMARY KEY, CatalogId INT, ApplicationId TEXT, Code TEXT COLLATE NOCASE, Name TEXT,
