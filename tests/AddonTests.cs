@@ -39,6 +39,9 @@ public class AddonTests : Host {
         Assert.Equal(new[] { "B" }, Filter("Code == \"B\"", 1, 10, out total, entries));
         Assert.Empty(Filter("Code == \"X\"", 1, 10, out total, entries));
         Assert.Equal(new[] { "A" }, Filter("PUS_Allcustomers > 60 && DPUS_Allcustomers == 0", 1, 10, out total, entries));
+        entries[1].Prices.Add(entries[0].Prices[0]);
+        Assert.Equal(new[] { "A", "B" }, Filter("PUS_Allcustomers == 100", 1, 10, out total, entries));
+        entries[1].Prices.RemoveAt(1);
         Assert.Equal(new[] { "A" }, Filter("MColor_en == \"Blue, Red\" && MColor_sv == \"Röd\"", 1, 10, out total, entries));
         Assert.Equal(new[] { "B" }, Filter("MColor_sv.StartsWith(\"Gr\")", 1, 10, out total, entries));
         Assert.Empty(Filter("Code +", 1, 10, out total, entries));
@@ -53,7 +56,7 @@ public class AddonTests : Host {
         Assert.Equal(new[] { "E5" }, Filter("Type == \"Variation\"", 3, 2, out total, entries));
         Assert.Equal(5, total);
         Assert.Empty(Filter("Type == \"Variation\"", 4, 2, out total, entries));
-        Assert.Equal(0, total);
+        Assert.Equal(5, total);
     }
 
     [Fact]

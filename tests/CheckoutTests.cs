@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using EPiServer.Commerce.Order;
 using InDesignServer;
 using Mediachase.Commerce.Orders;
 using PELSALIA.Framework.Utils;
@@ -27,6 +28,17 @@ public class CheckoutTests : Host {
             Assert.Equal("101,102,104", request.Arguments.Single(x => x.Key == "productIds").Value);
             Assert.Equal("5", request.Arguments.Single(x => x.Key == "count").Value);
             Assert.Equal(orderId, request.Arguments.Single(x => x.Key == "orderId").Value);
+        }
+    }
+
+    [Fact]
+    public void ACartDeletedOutsideARequestAsksForNothing() {
+        using (var server = InDesignServerStandIn.Start("http://127.0.0.1:18381/", Path.Combine(Path.GetTempPath(), "indesign-tests"))) {
+            var repository = ServiceLocator.Current.GetInstance<IOrderRepository>();
+            var cart = new OrderReference(2001, new Guid("c0ffee00-0000-4000-8000-000000000001"));
+            repository.Delete(cart);
+            Assert.Null(repository.Load(cart));
+            Assert.Null(server.LastRequest);
         }
     }
 

@@ -136,8 +136,8 @@ namespace EPiServer.Commerce.Order {
 			return new Money(orderGroup.LineItems.Sum(x => x.Quantity * x.PlacedPrice), orderGroup.Currency);
 		}
 
-		/// <summary>Orders here carry no shipments, so no shipping discount.</summary>
-		public static Money GetShippingDiscountTotal(this IOrderGroup orderGroup) {
+		/// <summary>Orders here carry no shipments, so no shipping cost.</summary>
+		public static Money GetShippingSubTotal(this IOrderGroup orderGroup) {
 			return new Money(0m, orderGroup.Currency);
 		}
 

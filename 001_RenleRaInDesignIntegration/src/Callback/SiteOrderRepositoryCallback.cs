@@ -129,10 +129,13 @@ namespace RenleRa.InDesignIntegration.Callback {
 
 		/// <summary>
 		/// Needs a live HTTP request, because the tracking context is built from
-		/// HttpContext.Current. Nothing is generated when the tracking response carries no
-		/// SmartRecs.
+		/// HttpContext.Current; a deletion outside one, such as a scheduled cleanup, is not tracked.
+		/// Nothing is generated when the tracking response carries no SmartRecs.
 		/// </summary>
 		public void OnDeleted(OrderReference orderReference) {
+			if (HttpContext.Current == null) {
+				return;
+			}
 			var context = HtmlRequestHelper.Controller();
 			var productIdList = new List<string>();
 			var trackingData = _trackingDataFactory.Service.CreateCheckoutTrackingData(context);
@@ -182,7 +185,7 @@ namespace RenleRa.InDesignIntegration.Callback {
 			}
 			info.Currency = cart.Currency.ToString();
 			info.Subtotal = cart.GetSubTotal().ToString();
-			info.Shipping = cart.GetShippingDiscountTotal().ToString();
+			info.Shipping = cart.GetShippingSubTotal().ToString();
 			info.Total = cart.GetTotal().ToString();
 			info.Language = ContentLanguage.PreferredCulture.Name;
 			return info;

@@ -35,11 +35,10 @@ namespace RenleRa.InDesignIntegration.Expression {
                 int pageSizeCopy = 0;
                 // Example with 23 matches and pageSize 10: page 3 starts at 20, and since 23 is
                 // below 30 it takes 23 - 20 = 3 entries. Page 4 starts at 30, which is past 23, so
-                // it returns an empty list with a totalCount of 0. With exactly 20 matches, page 3
-                // returns an empty list but keeps a totalCount of 20.
+                // it returns an empty list, still with a totalCount of 23. With exactly 20
+                // matches, page 3 returns an empty list and keeps a totalCount of 20.
                 if (totalCount < (startPage - 1) * pageSize)
                 {
-                    totalCount = 0;
                     return new List<Entry>();
                 }
                 else if (totalCount >= startPage * pageSize)
@@ -145,16 +144,17 @@ namespace RenleRa.InDesignIntegration.Expression {
                     }
 
                     // A P variable needs PriceType, MarketId and Price all present. The price is
-                    // parsed with the current culture and passed as a double.
+                    // parsed with the current culture and passed as a double. A later row with the
+                    // same market and price type replaces the earlier one's value.
                     if (!string.IsNullOrEmpty(currencyCode) && !string.IsNullOrEmpty(marketId) && !string.IsNullOrEmpty(price))
                     {
                         var temp = decimal.Parse(price);
-                        context.Variables.Add("P" + RemoveSpecialCharaters(marketId) + "_" + RemoveSpecialCharaters(currencyCode), Convert.ToDouble(temp));
+                        context.Variables["P" + RemoveSpecialCharaters(marketId) + "_" + RemoveSpecialCharaters(currencyCode)] = Convert.ToDouble(temp);
                     }
 
-                    // A DP variable is added for every price row and is set to 0 when there is no
+                    // A DP variable is set for every price row and is 0 when there is no
                     // DiscountPrice.
-                    context.Variables.Add("DP" + RemoveSpecialCharaters(marketId) + "_" + RemoveSpecialCharaters(currencyCode), salePrice.Length > 0 ? Convert.ToDouble(salePrice) : 0);
+                    context.Variables["DP" + RemoveSpecialCharaters(marketId) + "_" + RemoveSpecialCharaters(currencyCode)] = salePrice.Length > 0 ? Convert.ToDouble(salePrice) : 0;
                 }
 
                 var result = expression.Invoke(context);
