@@ -58,6 +58,7 @@ public class RouteTests : Host {
         Assert.Equal("Fashion", (string)entry["Catalog"]);
         Assert.Equal("FashionVariant", (string)entry["MetaClass"]);
         Assert.Equal("Standard", (string)entry["Variation"]["TaxCategory"]);
+        Assert.Equal(2, (int)entry["Variation"]["Weight"]);
         Assert.Equal("http://127.0.0.1:8080/fashion/p-100", (string)entry["ProductLinkURL"]);
         Assert.Equal(new[] { "en", "sv" }, entry["SeoInformation"].Select(x => (string)x["LanguageCode"]));
         // Its own printing fields, then the parent product's; InternalNote is not for print.
@@ -76,6 +77,18 @@ public class RouteTests : Host {
         Assert.Equal(2, entry["Prices"].Count());
         Assert.Equal("CrossSell", (string)Get("entry/x_100")["Associations"].Single()["Title"]);
         Assert.Equal(HttpStatusCode.NotFound, Send("nisapi/1.0/commerce/entry/x_999").StatusCode);
+    }
+
+    [Fact]
+    public void EntryModelsOfPackagesOrphanVariationsAndMissingValues() {
+        Assert.Equal("http://127.0.0.1:8080/kitchen/pk-202", (string)Get("entry/x_202")["ProductLinkURL"]);
+        var orphan = Get("entry/x_203");
+        Assert.Equal("http://127.0.0.1:8080/kitchen/v-203", (string)orphan["ProductLinkURL"]);
+        Assert.Equal(2, (int)orphan["Variation"]["Weight"]);
+        // No Colors chosen for the boot; the gift card has a description in Swedish alone.
+        Assert.Empty(Get("entry/x_103")["MetaFields"].Single(x => (string)x["Name"] == "Colors")["Data"]);
+        var description = Get("entry/x_105", language: null)["MetaFields"].Single(x => (string)x["Name"] == "Description");
+        Assert.Equal("sv", (string)description["Data"].Single()["Language"]);
     }
 
     [Fact]
@@ -103,6 +116,7 @@ public class RouteTests : Host {
     [Fact]
     public void VariantsAreTheProductsChildren() {
         Assert.Equal(new[] { "V-101", "V-102" }, Codes(Get("nodes/P-100/variants/Code/true")));
+        Assert.Equal(new[] { "V-102", "V-101" }, Codes(Get("nodes/P-100/variants/Code/false")));
     }
 
     [Fact]

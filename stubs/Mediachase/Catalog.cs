@@ -56,13 +56,14 @@ namespace Mediachase.Commerce.Catalog {
 				IsActive = Int(row, "IsActive") == 1, MetaClassId = Int(row, "MetaClassId"), InventoryStatus = Int(row, "InventoryStatus"),
 				ItemAttributes = new ItemAttributes()
 			};
-			foreach (var variation in Rows("SELECT * FROM Variation WHERE CatalogEntryId = @Id", "Id", catalogEntryId)) {
+			foreach (var variation in Rows("SELECT V.*, C.WeightBase FROM Variation V INNER JOIN CatalogEntry E ON E.CatalogEntryId = V.CatalogEntryId"
+				+ " INNER JOIN [Catalog] C ON C.CatalogId = E.CatalogId WHERE V.CatalogEntryId = @Id", "Id", catalogEntryId)) {
 				entry.ItemAttributes.TaxCategory = Int(variation, "TaxCategoryId");
 				entry.ItemAttributes.MinQuantity = Number(variation, "MinQuantity");
 				entry.ItemAttributes.MaxQuantity = Number(variation, "MaxQuantity");
 				if (variation["Weight"] != DBNull.Value) {
-					entry.ItemAttributes.Weight.Units = Number(variation, "Weight");
-					entry.ItemAttributes.Weight.Value = entry.ItemAttributes.Weight.Units.ToString(CultureInfo.InvariantCulture);
+					entry.ItemAttributes.Weight.Value = Number(variation, "Weight").ToString(CultureInfo.InvariantCulture);
+					entry.ItemAttributes.Weight.Units = Text(variation, "WeightBase");
 				}
 			}
 			entry.SeoInfo = Rows("SELECT * FROM CatalogItemSeo WHERE CatalogEntryId = @Id ORDER BY LanguageCode", "Id", catalogEntryId)

@@ -42,10 +42,10 @@ namespace Mediachase.Commerce.Catalog.Objects {
 		public ItemAttribute Weight { get; set; } = new ItemAttribute();
 	}
 
-	/// <summary>A measured attribute: Value is the amount as entered (null when unset), Units the amount in the catalogue's base units.</summary>
+	/// <summary>A measured attribute: Value is the amount as entered (null when unset), Units the name of its unit.</summary>
 	public class ItemAttribute {
 		public string Value { get; set; }
-		public decimal Units { get; set; }
+		public string Units { get; set; }
 	}
 
 	public class Seo {

@@ -83,7 +83,7 @@ namespace Mediachase.MetaDataPlus {
 
 	public class MetaStringDictionary : Dictionary<string, string> { }
 
-	/// <summary>The field values of one object in the language its context named when it was loaded.</summary>
+	/// <summary>The field values of one object in the language its context named when it was loaded; none when it has no value in that language.</summary>
 	public class MetaObject {
 		private readonly Hashtable _values = new Hashtable();
 
@@ -95,11 +95,14 @@ namespace Mediachase.MetaDataPlus {
 			var language = context.UseCurrentThreadCulture ? CultureInfo.CurrentUICulture.Name : context.Language;
 			var rows = DataService.Query("SELECT MetaFieldId, DictKey, Value FROM MetaValue WHERE MetaClassId = @Class AND ObjectId = @Object"
 				+ " AND Language = @Language ORDER BY rowid", "Class", metaClass.Id, "Object", objectId, "Language", language).Rows.Cast<DataRow>().ToList();
+			if (rows.Count == 0) {
+				return null;
+			}
 			var result = new MetaObject();
 			foreach (var field in metaClass.MetaFields) {
 				var values = rows.Where(x => (int)x["MetaFieldId"] == field.Id).ToList();
 				if (field.DataType == MetaDataType.EnumMultiValue || field.DataType == MetaDataType.DictionaryMultiValue) {
-					result._values[field.Name] = values.Select(x => (string)x["Value"]).ToArray();
+					result._values[field.Name] = values.Count == 0 ? null : values.Select(x => (string)x["Value"]).ToArray();
 				} else if (field.DataType == MetaDataType.StringDictionary) {
 					var dictionary = new MetaStringDictionary();
 					values.ForEach(x => dictionary[(string)x["DictKey"]] = (string)x["Value"]);
@@ -123,12 +126,12 @@ namespace Mediachase.Commerce.Storage {
 	using Mediachase.MetaDataPlus.Configurator;
 
 	public static class MetaHelper {
-		/// <summary>A field's value in its type's shape; a field without value gives null, or an empty list or dictionary.</summary>
+		/// <summary>A field's value in its type's shape; a field without value gives null, or an empty dictionary.</summary>
 		public static object GetMetaFieldValue(MetaField metaField, object value) {
 			switch (metaField.DataType) {
 				case MetaDataType.EnumMultiValue:
 				case MetaDataType.DictionaryMultiValue:
-					return value as string[] ?? new string[0];
+					return value as string[];
 				case MetaDataType.StringDictionary:
 					return value as MetaStringDictionary ?? new MetaStringDictionary();
 				default:

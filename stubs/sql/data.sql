@@ -6,7 +6,8 @@ INSERT INTO [Catalog] VALUES
   (2, '3f8c2b1e-6d4a-4c5e-9b7a-2d1e0f3a4b5c', 'Kitchen', '2020-01-01 00:00:00', '2099-12-31 00:00:00', 1, 0, 1, 'USD', 'en', 'kgs', NULL);
 INSERT INTO CatalogLanguage VALUES (1, 'en'), (1, 'sv'), (2, 'en'), (2, 'sv');
 
-INSERT INTO MetaClass VALUES (1, 'FashionProduct', 'Fashion product'), (2, 'FashionVariant', 'Fashion variant'), (3, 'FashionNode', 'Fashion node');
+INSERT INTO MetaClass VALUES (1, 'FashionProduct', 'Fashion product'), (2, 'FashionVariant', 'Fashion variant'), (3, 'FashionNode', 'Fashion node'),
+  (4, 'KitchenPackage', 'Kitchen package');
 INSERT INTO MetaField VALUES (1, 'Brand', 'ShortString', 1), (2, 'Description', 'LongHtmlString', 1), (3, 'Colors', 'EnumMultiValue', 1),
   (4, 'Features', 'StringDictionary', 1), (5, 'InternalNote', 'ShortString', 1), (6, '_ExcludedCatalogEntryMarkets', 'LongString', 1),
   (7, 'Size', 'ShortString', 1), (8, 'Color', 'ShortString', 1), (9, 'Title', 'ShortString', 1);
@@ -20,6 +21,7 @@ INSERT INTO MetaValue VALUES
   (1, 100, 6, 'en', NULL, 'DE'), (1, 100, 6, 'sv', NULL, 'DE'),
   (1, 103, 1, 'en', NULL, 'Hide'), (1, 103, 1, 'sv', NULL, 'Hide'),
   (1, 103, 2, 'en', NULL, '<p>A warm leather boot</p>'), (1, 103, 2, 'sv', NULL, '<p>En varm läderkänga</p>'),
+  (1, 105, 2, 'sv', NULL, '<p>Ett presentkort</p>'),
   (1, 107, 1, 'en', NULL, 'Breeze'), (1, 107, 1, 'sv', NULL, 'Breeze'),
   (1, 200, 1, 'en', NULL, 'Edge'), (1, 200, 1, 'sv', NULL, 'Edge'),
   (2, 101, 7, 'en', NULL, '42'), (2, 101, 7, 'sv', NULL, '42'), (2, 101, 8, 'en', NULL, 'Red'), (2, 101, 8, 'sv', NULL, 'Röd'),
@@ -44,12 +46,14 @@ INSERT INTO CatalogEntry VALUES
   (106, 1, '3f8c2b1e-6d4a-4c5e-9b7a-2d1e0f3a4b5c', 'P-106', 'Old Hat', 'Product', '2019-05-01 00:00:00', '2099-12-31 00:00:00', 0, 1, 0),
   (107, 1, '3f8c2b1e-6d4a-4c5e-9b7a-2d1e0f3a4b5c', 'P-107', 'Summer Dress', 'Product', '2023-06-01 00:00:00', '2099-12-31 00:00:00', 1, 1, 1),
   (200, 2, '3f8c2b1e-6d4a-4c5e-9b7a-2d1e0f3a4b5c', 'P-200', 'Chef Knife', 'Product', '2021-01-01 00:00:00', '2099-12-31 00:00:00', 1, 1, 1),
-  (201, 2, '3f8c2b1e-6d4a-4c5e-9b7a-2d1e0f3a4b5c', 'V-201', 'Chef Knife 20 cm', 'Variation', '2021-01-01 00:00:00', '2099-12-31 00:00:00', 1, 2, 1);
+  (201, 2, '3f8c2b1e-6d4a-4c5e-9b7a-2d1e0f3a4b5c', 'V-201', 'Chef Knife 20 cm', 'Variation', '2021-01-01 00:00:00', '2099-12-31 00:00:00', 1, 2, 1),
+  (202, 2, '3f8c2b1e-6d4a-4c5e-9b7a-2d1e0f3a4b5c', 'PK-202', 'Knife Set', 'Package', '2021-01-01 00:00:00', '2099-12-31 00:00:00', 1, 4, 1),
+  (203, 2, '3f8c2b1e-6d4a-4c5e-9b7a-2d1e0f3a4b5c', 'V-203', 'Knife Sharpener', 'Variation', '2021-01-01 00:00:00', '2099-12-31 00:00:00', 1, 2, 1);
 INSERT INTO NodeEntryRelation VALUES (1, 11, 100, 0), (1, 11, 101, 1), (1, 11, 102, 2), (1, 11, 103, 3), (1, 12, 106, 0), (1, 12, 107, 1), (2, 20, 200, 0);
 INSERT INTO CatalogEntryRelation VALUES (100, 101, 'ProductVariation', 1, 'default', 0), (100, 102, 'ProductVariation', 1, 'default', 1),
   (103, 104, 'ProductVariation', 1, 'default', 0), (200, 201, 'ProductVariation', 1, 'default', 0);
 INSERT INTO TaxCategory VALUES (1, 'Standard'), (2, 'Reduced');
-INSERT INTO Variation VALUES (101, 1, 1, 10, 2), (102, 1, 1, 10, 2), (104, 1, 1, 10, 2), (201, 1, 1, 10, 2);
+INSERT INTO Variation VALUES (101, 1, 1, 10, 2), (102, 1, 1, 10, 2), (104, 1, 1, 10, 2), (201, 1, 1, 10, 2), (203, 1, 1, 10, 1.5);
 INSERT INTO CatalogItemSeo VALUES
   (100, NULL, 'en', 'running-shoe', 'running-shoe', 'Running Shoe', 'A light running shoe', 'shoe,running'),
   (100, NULL, 'sv', 'lopsko', 'lopsko', 'Löparsko', 'En lätt löparsko', 'sko,löpning'),

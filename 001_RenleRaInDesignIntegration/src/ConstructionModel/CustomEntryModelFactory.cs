@@ -120,9 +120,9 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
                 };
 
                 var weight = entry.ItemAttributes.Weight;
-                // The weight is taken from the Units part and converted to an int, and only when
-                // Value is non-empty; otherwise it is 0.
-                var weightValue = !String.IsNullOrEmpty(weight.Value) ? Convert.ToInt32(weight.Units) : 0;
+                // The weight is taken from the Value part and rounded to an int, and only when
+                // Value is non-empty; otherwise it is 0. Units names the unit, such as kgs.
+                var weightValue = !String.IsNullOrEmpty(weight.Value) ? Convert.ToInt32(Convert.ToDecimal(weight.Value, CultureInfo.InvariantCulture)) : 0;
                 variationProperties.Weight = weightValue;
 
                 model.Variation = variationProperties;
@@ -150,8 +150,8 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
                 var variationContent = contentRepository.Get<VariationContent>(contentlink);
                 var linksRepo = ServiceLocator.Current.GetInstance<ILinksRepository>();
                 // A variation links to its first parent product, so the shop URL points to the
-                // product page rather than the variation itself.
-                var mainProductLink = variationContent.GetParentProducts(linksRepo).FirstOrDefault();
+                // product page rather than the variation itself; one with no parent links to itself.
+                var mainProductLink = variationContent.GetParentProducts(linksRepo).FirstOrDefault() ?? contentlink;
                 var urlBuilder = new UrlBuilder(UrlResolver.Current.GetUrl(mainProductLink));
                 // The internal URL is rewritten to its external, friendly form and then made
                 // absolute with the site's URL settings before it is stored.
@@ -160,9 +160,9 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
             }
             else
             {
-                // Every non-variation entry is loaded as ProductContent, so this branch expects
-                // the content behind the code to be product content.
-                var productContent = contentRepository.Get<ProductContent>(contentlink);
+                // Every non-variation entry (product, package or bundle) is loaded as its common
+                // entry content base, which is all the link below needs.
+                var productContent = contentRepository.Get<EntryContentBase>(contentlink);
                 var linksRepo = ServiceLocator.Current.GetInstance<ILinksRepository>();
                 var contentReference = productContent.ContentLink;
 

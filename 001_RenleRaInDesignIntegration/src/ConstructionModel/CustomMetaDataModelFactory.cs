@@ -59,11 +59,11 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
             foreach (string language in metaObjects.Keys)
             {
                 MetaObject metaObject = metaObjects[language];
-                // A null meta object ends the whole call: languages already processed keep their
-                // entries, and later languages yield none.
+                // A language without a meta object yields no entries; the other languages still
+                // yield theirs.
                 if (metaObject == null)
                 {
-                    return result;
+                    continue;
                 }
                 Hashtable metaObjectValues = metaObject.GetValues();
 
@@ -131,8 +131,9 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
                     case MetaDataType.DictionaryMultiValue:
                     case MetaDataType.EnumMultiValue:
                         // Multi-value fields yield one entry per selected string, with no HTML
-                        // stripping, so the count for a language equals the array length.
-                        result.AddRange(((string[])value).Select(x => new MetaFieldData { Language = language, Value = x }).ToList());
+                        // stripping, so the count for a language equals the array length (none
+                        // when no value is set).
+                        result.AddRange(((string[])value ?? new string[0]).Select(x => new MetaFieldData { Language = language, Value = x }).ToList());
                         break;
                     case MetaDataType.StringDictionary:
                         MetaStringDictionary metaStringDictionary = value as MetaStringDictionary;

@@ -105,7 +105,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             if (base.Request.Headers.AcceptLanguage.Count > 1)
             {
                 _logger.Warning("More than one language was in accept header for get entries method");
-                this.StatusCode(HttpStatusCode.NotAcceptable);
+                return this.StatusCode(HttpStatusCode.NotAcceptable);
             }
 
             var language = this.Request.Headers.AcceptLanguage.Count == 1
@@ -274,7 +274,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             if (this.Request.Headers.AcceptLanguage.Count > 1)
             {
                 _logger.Warning("More than one language was in accept header for get entries method");
-                this.StatusCode(HttpStatusCode.NotAcceptable);
+                return this.StatusCode(HttpStatusCode.NotAcceptable);
             }
 
             var language = this.Request.Headers.AcceptLanguage.Count == 1
@@ -391,7 +391,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             if (base.Request.Headers.AcceptLanguage.Count > 1)
             {
                 _logger.Warning("More than one language was in accept header for get entries method");
-                this.StatusCode(HttpStatusCode.NotAcceptable);
+                return this.StatusCode(HttpStatusCode.NotAcceptable);
             }            
             var language = this.Request.Headers.AcceptLanguage.Count == 1
                     ? this.Request.Headers.AcceptLanguage.First().Value
@@ -403,7 +403,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             if (base.Request.Headers.AcceptLanguage.Count > 1)
             {
                 _logger.Warning("More than one language was in accept header for get entries method");
-                this.StatusCode(HttpStatusCode.NotAcceptable);
+                return this.StatusCode(HttpStatusCode.NotAcceptable);
             }
             return this.Ok(new ResponseContentMessage<List<Mediachase.Commerce.Catalog.Objects.CatalogNode>>(catNodes.CatalogNode.ToList()));
         }
@@ -422,7 +422,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             if (base.Request.Headers.AcceptLanguage.Count > 1)
             {
                 _logger.Warning("More than one language was in accept header for get entries method");
-                this.StatusCode(HttpStatusCode.NotAcceptable);
+                return this.StatusCode(HttpStatusCode.NotAcceptable);
             }
             var language = this.Request.Headers.AcceptLanguage.Count == 1
                     ? this.Request.Headers.AcceptLanguage.First().Value
@@ -448,7 +448,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             if (base.Request.Headers.AcceptLanguage.Count > 1)
             {
                 _logger.Warning("More than one language was in accept header for get entries method");
-                this.StatusCode(HttpStatusCode.NotAcceptable);
+                return this.StatusCode(HttpStatusCode.NotAcceptable);
             }
 
             return this.Ok(new ResponseContentMessage<List<PELSALIA.Framework.Models.Services.Catalog>>(catalogs));
@@ -459,6 +459,7 @@ namespace RenleRa.InDesignIntegration.Controllers
         /// </summary>
         [HttpGet]
         [Route("{version}/commerce/bindingPrintToOrder/{orderId}/{printParentId}/{printFileName}", Name = "BindingPrintToOrder")]
+        [AuthorizePermission("EPiServerServiceApi", "WriteAccess")]
         public IHttpActionResult BindingPrintToOrder(string orderId, string printParentId, string printFileName)
         {
             _logger.LogPut(nameof(BindingPrintToOrder), Request);

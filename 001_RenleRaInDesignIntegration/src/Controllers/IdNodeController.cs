@@ -125,11 +125,11 @@ namespace RenleRa.InDesignIntegration.Controllers
             if (Request.Headers.AcceptLanguage.Count > 1)
             {
                 _logger.Warning("More than one language was in accept header for get entries method");
-                StatusCode(HttpStatusCode.NotAcceptable);
+                return StatusCode(HttpStatusCode.NotAcceptable);
             }
 
-            // Only exactly one Accept-Language value is used. When there are none, or more than
-            // one, an empty string is passed to the entry factory.
+            // Only exactly one Accept-Language value is used. When there is none, an empty string
+            // is passed to the entry factory.
             string language = Request.Headers.AcceptLanguage.Count == 1 ? Request.Headers.AcceptLanguage.First().Value : string.Empty;
 
 
@@ -245,7 +245,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             if (Request.Headers.AcceptLanguage.Count > 1)
             {
                 _logger.Warning("More than one language was in accept header for get entries method");
-                StatusCode(HttpStatusCode.NotAcceptable);
+                return StatusCode(HttpStatusCode.NotAcceptable);
             }
 
             string language = Request.Headers.AcceptLanguage.Count == 1 ? Request.Headers.AcceptLanguage.First().Value : string.Empty;
@@ -313,7 +313,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             if (Request.Headers.AcceptLanguage.Count > 1)
             {
                 _logger.Warning("More than one language was in accept header for get entries method");
-                StatusCode(HttpStatusCode.NotAcceptable);
+                return StatusCode(HttpStatusCode.NotAcceptable);
             }
 
             string language = Request.Headers.AcceptLanguage.Count == 1 ? Request.Headers.AcceptLanguage.First().Value : string.Empty;
@@ -349,7 +349,7 @@ namespace RenleRa.InDesignIntegration.Controllers
         /// <summary>
         /// Returns the IDs of the child entries related to the active entry with the given code,
         /// plus their count through totalRecords. The CTE joins CatalogEntry as the parent to
-        /// CatalogEntryRelation and numbers the rows by the given column of that parent row.
+        /// CatalogEntryRelation and numbers the rows by the given column of each child row.
         /// </summary>
         private List<int> LoadVariantIdsByParentCode(string parentCode, string sortBy, bool sortAsc, out int totalRecords)
         {
@@ -361,7 +361,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             sqlCommand.CommandType = CommandType.Text;
             // The sort column goes straight into the SQL text, so it is first reduced to letters,
             // digits and underscores. Example: "Start-Date" becomes "StartDate".
-            string sql = "WITH entries AS (SELECT CER.ChildEntryId, ROW_NUMBER() OVER(ORDER BY CE." + ToSafeColumnName(sortBy);
+            string sql = "WITH entries AS (SELECT CER.ChildEntryId, ROW_NUMBER() OVER(ORDER BY V." + ToSafeColumnName(sortBy);
             if (!sortAsc)
             {
                 sql += " DESC";
@@ -370,6 +370,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             // row gives the full count.
             sql += ") as intRow, COUNT(CER.ChildEntryId) OVER() AS intTotalHits " +
                 "FROM [CatalogEntry] CE INNER JOIN [CatalogEntryRelation] CER ON CE.CatalogEntryId = CER.ParentEntryId " +
+                "INNER JOIN [CatalogEntry] V ON V.CatalogEntryId = CER.ChildEntryId " +
                 " WHERE CE.ApplicationId = '" + AppContext.Current.ApplicationId + "' ";
 
             sql += " AND CE.IsActive = 1";
@@ -377,7 +378,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             // A null code is sent as an empty string.
             sql += " AND CE.Code = @ParentCode";
 
-            sql += ") SELECT ChildEntryId, intTotalHits FROM entries ";
+            sql += ") SELECT ChildEntryId, intTotalHits FROM entries ORDER BY intRow";
 
             sqlCommand.CommandText = sql;
 
@@ -536,7 +537,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             if (Request.Headers.AcceptLanguage.Count > 1)
             {
                 _logger.Warning("More than one language was in accept header for get entries method");
-                StatusCode(HttpStatusCode.NotAcceptable);
+                return StatusCode(HttpStatusCode.NotAcceptable);
             }
 
             string language = Request.Headers.AcceptLanguage.Count == 1 ? Request.Headers.AcceptLanguage.First().Value : string.Empty;
@@ -556,7 +557,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             if (Request.Headers.AcceptLanguage.Count > 1)
             {
                 _logger.Warning("More than one language was in accept header for get entries method");
-                StatusCode(HttpStatusCode.NotAcceptable);
+                return StatusCode(HttpStatusCode.NotAcceptable);
             }
 
 
