@@ -83,6 +83,7 @@ public class ExpressionsTests {
         Assert.Equal((short)7, Vb("7S"));
         Assert.Equal(255, Vb("&HFF"));
         Assert.Equal(255U, Vb("&HFFUI"));
+        Assert.Equal(28, Vb("&H1C"));
         Assert.Equal(1.5f, Vb("1.5f"));
         Assert.Equal(3m, Vb("3d"));
         Assert.Equal(150.0, Vb("1.5e2"));

@@ -168,7 +168,8 @@ partial class VisualBasicParser {
                 )
             );
         }
-        else if (text.EndsWith("c", StringComparison.OrdinalIgnoreCase)) {
+        else if (!hex && text.EndsWith("c", StringComparison.OrdinalIgnoreCase)) {
+            // c is a hex digit too, so hex "1C" stays a number.
             return new Constant(
                 new UnparsedNumber(
                     text.Substring(0, text.Length - 1),
