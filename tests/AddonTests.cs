@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Mediachase.Commerce.Catalog;
 using Mediachase.MetaDataPlus.Configurator;
 using PELSALIA.Framework.Models.Services;
@@ -42,6 +44,14 @@ public class AddonTests : Host {
         entries[1].Prices.Add(entries[0].Prices[0]);
         Assert.Equal(new[] { "A", "B" }, Filter("PUS_Allcustomers == 100", 1, 10, out total, entries));
         entries[1].Prices.RemoveAt(1);
+        var culture = Thread.CurrentThread.CurrentCulture;
+        try {
+            // Prices are written in the invariant culture, whatever the server's.
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            Assert.Equal(new[] { "C" }, Filter("PUS_Allcustomers < 100", 1, 10, out total, Entry("C", "99.95")));
+        } finally {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
         Assert.Equal(new[] { "A" }, Filter("MColor_en == \"Blue, Red\" && MColor_sv == \"Röd\"", 1, 10, out total, entries));
         Assert.Equal(new[] { "B" }, Filter("MColor_sv.StartsWith(\"Gr\")", 1, 10, out total, entries));
         Assert.Empty(Filter("Code +", 1, 10, out total, entries));

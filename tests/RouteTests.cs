@@ -104,6 +104,8 @@ public class RouteTests : Host {
         Assert.Equal(4, (int)page["TotalCount"]);
         Assert.Equal(new[] { "V-101", "V-102" }, Codes(Get("nodes/MENS-SHOES/entries/2/2/Code/true")));
         Assert.Equal(new[] { "V-101" }, Codes(Get("nodes/mens-shoes/entries/1/10/Code/true", "MColor_en == \"Red\"")));
+        // P-103 has no price.
+        Assert.Equal(new[] { "P-100", "P-103" }, Codes(Get("nodes/mens-shoes/entries/1/10/Code/true", "Type == \"Product\"")));
         Assert.Equal(HttpStatusCode.NotFound, Send("nisapi/1.0/commerce/nodes/nope/entries/1/10/Code/true").StatusCode);
     }
 

@@ -7,6 +7,7 @@
 namespace RenleRa.InDesignIntegration.Expression {
 	using System;
 	using System.Collections.Generic;
+	using System.Globalization;
 	using System.Linq;
 	using System.Text.RegularExpressions;
 	using PELSALIA.Framework.Models.Services;
@@ -115,7 +116,9 @@ namespace RenleRa.InDesignIntegration.Expression {
                     }
                 }
 
-                for (int i = 0; i < entry.Prices.Count; i++)
+                // An entry with no price in any enabled market has no Prices and gets no P or DP
+                // variables.
+                for (int i = 0; entry.Prices != null && i < entry.Prices.Count; i++)
                 {
                     var priceValue = entry.Prices[i];
                     var marketId = "";
@@ -144,17 +147,17 @@ namespace RenleRa.InDesignIntegration.Expression {
                     }
 
                     // A P variable needs PriceType, MarketId and Price all present. The price is
-                    // parsed with the current culture and passed as a double. A later row with the
-                    // same market and price type replaces the earlier one's value.
+                    // parsed in the invariant culture it was written in and passed as a double. A
+                    // later row with the same market and price type replaces the earlier one's value.
                     if (!string.IsNullOrEmpty(currencyCode) && !string.IsNullOrEmpty(marketId) && !string.IsNullOrEmpty(price))
                     {
-                        var temp = decimal.Parse(price);
+                        var temp = decimal.Parse(price, CultureInfo.InvariantCulture);
                         context.Variables["P" + RemoveSpecialCharaters(marketId) + "_" + RemoveSpecialCharaters(currencyCode)] = Convert.ToDouble(temp);
                     }
 
                     // A DP variable is set for every price row and is 0 when there is no
                     // DiscountPrice.
-                    context.Variables["DP" + RemoveSpecialCharaters(marketId) + "_" + RemoveSpecialCharaters(currencyCode)] = salePrice.Length > 0 ? Convert.ToDouble(salePrice) : 0;
+                    context.Variables["DP" + RemoveSpecialCharaters(marketId) + "_" + RemoveSpecialCharaters(currencyCode)] = salePrice.Length > 0 ? Convert.ToDouble(salePrice, CultureInfo.InvariantCulture) : 0;
                 }
 
                 var result = expression.Invoke(context);
