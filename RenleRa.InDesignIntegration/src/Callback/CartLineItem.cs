@@ -9,7 +9,7 @@ namespace RenleRa.InDesignIntegration.Callback
     internal struct CartLineItem
     {
         public string CodeItem;
-        public decimal Quanlity;
+        public decimal Quantity;
         public decimal Price;
     }
 }

@@ -148,10 +148,10 @@ namespace RenleRa.InDesignIntegration.Callback {
 						// that product in the preferred culture adds its content ID. The same
 						// variant appears again if it is recommended twice.
 						ContentReference contentLink = referenceConverter.GetContentLink(item.RefCode);
-						var products = _contentLoader.Service.Get<ProductContent>(contentLink);
-						var variations = _contentLoader.Service.GetItems(products.GetVariants(), ContentLanguage.PreferredCulture).Cast<VariationContent>();
-						foreach (var puctItem in variations) {
-							productIdList.Add(puctItem.ContentLink.ID.ToString());
+						var product = _contentLoader.Service.Get<ProductContent>(contentLink);
+						var variations = _contentLoader.Service.GetItems(product.GetVariants(), ContentLanguage.PreferredCulture).Cast<VariationContent>();
+						foreach (var variation in variations) {
+							productIdList.Add(variation.ContentLink.ID.ToString());
 						}
 					}
 				}
@@ -178,7 +178,7 @@ namespace RenleRa.InDesignIntegration.Callback {
 			foreach (ILineItem lineItem in cart.GetAllLineItems()) {
 				var item = new CartLineItem() {
 					CodeItem = lineItem.Code,
-					Quanlity = lineItem.Quantity,
+					Quantity = lineItem.Quantity,
 					Price = lineItem.PlacedPrice
 				};
 				info.AddCartLineItem(item);

@@ -268,14 +268,14 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
                             // entry.
                             if (metaObjectsParentCatalogEntry.Count() == 0)
                             {
-                                var _metaDataContext1 = _metaDataContext.Clone();
-                                _metaDataContext1.UseCurrentThreadCulture = false;
-                                foreach (var language1 in metaLanguages)
+                                var parentMetaDataContext = _metaDataContext.Clone();
+                                parentMetaDataContext.UseCurrentThreadCulture = false;
+                                foreach (var metaLanguage in metaLanguages)
                                 {
 
-                                    _metaDataContext1.Language = language1;
-                                    var metaObject = MetaObject.Load(_metaDataContext1, parentEntry.CatalogEntryId, parentMetaClass.Name);
-                                    metaObjectsParentCatalogEntry.Add(language1, metaObject);
+                                    parentMetaDataContext.Language = metaLanguage;
+                                    var metaObject = MetaObject.Load(parentMetaDataContext, parentEntry.CatalogEntryId, parentMetaClass.Name);
+                                    metaObjectsParentCatalogEntry.Add(metaLanguage, metaObject);
                                 }
                             }
 
@@ -341,7 +341,7 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
                             originalUrl = MakeOriginalUrl(mediaData);
                         }
 
-                        IInDesignContentRepository _inDesignContentRepository = ServiceLocator.Current.GetInstance<IInDesignContentRepository>();
+                        IInDesignContentRepository inDesignContentRepository = ServiceLocator.Current.GetInstance<IInDesignContentRepository>();
 
                         var resourceLink = new ResourceLink
                         {
@@ -365,7 +365,7 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
                         resourceLink.Properties.Add(new NameValue { Name = "SortOrder", Value = x.SortOrder.ToString(CultureInfo.InvariantCulture) });
                         // ContentRef combines the current site id with the content reference, so
                         // the reference can be resolved back to this site.
-                        resourceLink.Properties.Add(new NameValue { Name = "ContentRef", Value = NamingUtils.CombineContentIdWithCurrentSiteId(_inDesignContentRepository.GetCurrentSiteId(), reference.ToString()) });
+                        resourceLink.Properties.Add(new NameValue { Name = "ContentRef", Value = NamingUtils.CombineContentIdWithCurrentSiteId(inDesignContentRepository.GetCurrentSiteId(), reference.ToString()) });
                         resourceLink.Properties.Add(new NameValue { Name = "PreviewUrl", Value = previewUrl });
 
                         return resourceLink;
@@ -451,7 +451,7 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
                 Money discountedPrice = x.UnitPrice;
                 // Among all discount prices returned, the lowest one is taken as the best
                 // discount; with none, the unit price is kept.
-                var discountPrice = discountedEntries.SelectMany(x1 => x1.DiscountPrices).OrderBy(x1 => x1.Price).FirstOrDefault();
+                var discountPrice = discountedEntries.SelectMany(discounted => discounted.DiscountPrices).OrderBy(discount => discount.Price).FirstOrDefault();
                 if (discountPrice != null)
                 {
                     discountedPrice = discountPrice.Price;
@@ -507,7 +507,7 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
         /// Builds a preview URL with ?w=&amp;h= query values sized to the configured pixel budget.
         /// It returns an empty string when the content is not an image with binary data.
         /// </summary>
-        private string GetPreviewlUrlByConfiguredSize(ContentReference contentReference, string strOriginalLink)
+        private string GetPreviewUrlByConfiguredSize(ContentReference contentReference, string strOriginalLink)
         {
             string result = "";
 

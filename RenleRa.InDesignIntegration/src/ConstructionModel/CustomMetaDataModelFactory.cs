@@ -166,12 +166,12 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
         /// Gets the URL for assets connected to the category, product, variation or node
         /// </summary>
 
-        protected string GetVirtualPath(string assetKey, bool thumbnaill)
+        protected string GetVirtualPath(string assetKey, bool thumbnail)
         {
             // assetKey must parse as a Guid, or the Guid constructor throws. For a thumbnail, the
             // resolved URL gets a trailing slash and thumbnail appended before it is made
             // absolute, e.g. /globalassets/shoe.jpg becomes /globalassets/shoe.jpg/thumbnail.
-            var url = thumbnaill ? UriSupport.AbsoluteUrlBySettings(VirtualPathUtility.AppendTrailingSlash(_urlResolver.GetUrl(PermanentLinkUtility.FindContentReference(new Guid(assetKey)))) + "thumbnail") : UriSupport.AbsoluteUrlBySettings(_urlResolver.GetUrl(PermanentLinkUtility.FindContentReference(new Guid(assetKey))));
+            var url = thumbnail ? UriSupport.AbsoluteUrlBySettings(VirtualPathUtility.AppendTrailingSlash(_urlResolver.GetUrl(PermanentLinkUtility.FindContentReference(new Guid(assetKey)))) + "thumbnail") : UriSupport.AbsoluteUrlBySettings(_urlResolver.GetUrl(PermanentLinkUtility.FindContentReference(new Guid(assetKey))));
             return url;
         }
 

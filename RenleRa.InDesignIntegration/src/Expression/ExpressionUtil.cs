@@ -62,7 +62,7 @@ namespace RenleRa.InDesignIntegration.Expression {
             return entries;
         }
 
-        private string RemoveSpecialCharaters(string input)
+        private string RemoveSpecialCharacters(string input)
         {
             // Keeps only letters, digits, underscore and dot, so "en-US" becomes "enUS" inside
             // variable names.
@@ -94,7 +94,7 @@ namespace RenleRa.InDesignIntegration.Expression {
                         // Line breaks are stripped first. Values of one field in the same language
                         // share a key and are joined newest first: Red then Blue for Color in en
                         // gives MColor_en = "Blue, Red".
-                        var key = "M" + RemoveSpecialCharaters(metaField.Name + "_" + data.Language);
+                        var key = "M" + RemoveSpecialCharacters(metaField.Name + "_" + data.Language);
                         string cached;
                         if(valueCached.TryGetValue(key, out cached))
                         {
@@ -122,15 +122,15 @@ namespace RenleRa.InDesignIntegration.Expression {
                 {
                     var priceValue = entry.Prices[i];
                     var marketId = "";
-                    var currencyCode = "";
+                    var priceType = "";
                     var price = "";
                     var salePrice = "";
                     for (int j= 0; j < priceValue.Properties.Count(); j++)
                     {
-                        // The PriceType property supplies the currency part of the variable name.
+                        // The PriceType property supplies the last part of the variable name.
                         if (priceValue.Properties[j].Name == "PriceType")
                         {
-                            currencyCode = priceValue.Properties[j].Value;
+                            priceType = priceValue.Properties[j].Value;
                         }
                         if (priceValue.Properties[j].Name == "MarketId")
                         {
@@ -149,15 +149,15 @@ namespace RenleRa.InDesignIntegration.Expression {
                     // A P variable needs PriceType, MarketId and Price all present. The price is
                     // parsed in the invariant culture it was written in and passed as a double. A
                     // later row with the same market and price type replaces the earlier one's value.
-                    if (!string.IsNullOrEmpty(currencyCode) && !string.IsNullOrEmpty(marketId) && !string.IsNullOrEmpty(price))
+                    if (!string.IsNullOrEmpty(priceType) && !string.IsNullOrEmpty(marketId) && !string.IsNullOrEmpty(price))
                     {
                         var temp = decimal.Parse(price, CultureInfo.InvariantCulture);
-                        context.Variables["P" + RemoveSpecialCharaters(marketId) + "_" + RemoveSpecialCharaters(currencyCode)] = Convert.ToDouble(temp);
+                        context.Variables["P" + RemoveSpecialCharacters(marketId) + "_" + RemoveSpecialCharacters(priceType)] = Convert.ToDouble(temp);
                     }
 
                     // A DP variable is set for every price row and is 0 when there is no
                     // DiscountPrice.
-                    context.Variables["DP" + RemoveSpecialCharaters(marketId) + "_" + RemoveSpecialCharaters(currencyCode)] = salePrice.Length > 0 ? Convert.ToDouble(salePrice, CultureInfo.InvariantCulture) : 0;
+                    context.Variables["DP" + RemoveSpecialCharacters(marketId) + "_" + RemoveSpecialCharacters(priceType)] = salePrice.Length > 0 ? Convert.ToDouble(salePrice, CultureInfo.InvariantCulture) : 0;
                 }
 
                 var result = expression.Invoke(context);
