@@ -122,8 +122,7 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
                 var weight = entry.ItemAttributes.Weight;
                 // The weight is taken from the Value part and rounded to an int, and only when
                 // Value is non-empty; otherwise it is 0. Units names the unit, such as kgs.
-                var weightValue = !String.IsNullOrEmpty(weight.Value) ? Convert.ToInt32(Convert.ToDecimal(weight.Value, CultureInfo.InvariantCulture)) : 0;
-                variationProperties.Weight = weightValue;
+                variationProperties.Weight = !String.IsNullOrEmpty(weight.Value) ? Convert.ToInt32(Convert.ToDecimal(weight.Value, CultureInfo.InvariantCulture)) : 0;
 
                 model.Variation = variationProperties;
             }
@@ -163,10 +162,8 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
                 // Every non-variation entry (product, package or bundle) is loaded as its common
                 // entry content base, which is all the link below needs.
                 var productContent = contentRepository.Get<EntryContentBase>(contentlink);
-                var linksRepo = ServiceLocator.Current.GetInstance<ILinksRepository>();
-                var contentReference = productContent.ContentLink;
 
-                var urlBuilder = new UrlBuilder(UrlResolver.Current.GetUrl(contentReference));
+                var urlBuilder = new UrlBuilder(UrlResolver.Current.GetUrl(productContent.ContentLink));
                 UrlRewriteProvider.ConvertToExternal(urlBuilder, null, Encoding.UTF8);
                 model.ProductLinkURL = UriSupport.AbsoluteUrlBySettings(urlBuilder.ToString());
             }
@@ -380,12 +377,12 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
 
             if (entry.Associations != null && entry.Associations.Length > 0)
             {
-                model.Associations = entry.Associations.Select((Func<Mediachase.Commerce.Catalog.Objects.Association, ResourceLink>)(x => new ResourceLink()
+                model.Associations = entry.Associations.Select(x => new ResourceLink()
                 {
                     Title = x.Name,
-                    Href = string.Format("/episerverapi/commerce/entries/{0}/associations/{1}", (object)entry.ID, (object)x.Name),
+                    Href = string.Format("/episerverapi/commerce/entries/{0}/associations/{1}", entry.ID, x.Name),
                     Type = "Association"
-                })).ToList<ResourceLink>();
+                }).ToList();
             }
 
             if (entry.InventoryRecords != null && entry.InventoryRecords.Count > 0)
@@ -479,7 +476,7 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
         {
             var parentEntryId = 0;
             var command = CatalogDataHelper.CreateDataCommand();
-            command.CommandText = string.Format("ecf_CatalogRelationByChildEntryId");
+            command.CommandText = "ecf_CatalogRelationByChildEntryId";
 
             var dp = new DataParameters();
             dp.Add(new DataParameter("ApplicationId", applicationId, DataParameterType.Guid));

@@ -171,8 +171,7 @@ namespace RenleRa.InDesignIntegration.ConstructionModel
             // assetKey must parse as a Guid, or the Guid constructor throws. For a thumbnail, the
             // resolved URL gets a trailing slash and thumbnail appended before it is made
             // absolute, e.g. /globalassets/shoe.jpg becomes /globalassets/shoe.jpg/thumbnail.
-            var url = thumbnail ? UriSupport.AbsoluteUrlBySettings(VirtualPathUtility.AppendTrailingSlash(_urlResolver.GetUrl(PermanentLinkUtility.FindContentReference(new Guid(assetKey)))) + "thumbnail") : UriSupport.AbsoluteUrlBySettings(_urlResolver.GetUrl(PermanentLinkUtility.FindContentReference(new Guid(assetKey))));
-            return url;
+            return thumbnail ? UriSupport.AbsoluteUrlBySettings(VirtualPathUtility.AppendTrailingSlash(_urlResolver.GetUrl(PermanentLinkUtility.FindContentReference(new Guid(assetKey)))) + "thumbnail") : UriSupport.AbsoluteUrlBySettings(_urlResolver.GetUrl(PermanentLinkUtility.FindContentReference(new Guid(assetKey))));
         }
 
         /// <summary>

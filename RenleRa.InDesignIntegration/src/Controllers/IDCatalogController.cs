@@ -348,7 +348,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             totalRecords = 0;
 
             DataCommand command = CatalogDataHelper.CreateDataCommand();
-            command.CommandText = string.Format("ecf_CatalogEntry_CatalogName_Paging");
+            command.CommandText = "ecf_CatalogEntry_CatalogName_Paging";
 
             DataParameters prms = new DataParameters();
             prms.Add(new DataParameter("CatalogName", catalogName, DataParameterType.NChar));

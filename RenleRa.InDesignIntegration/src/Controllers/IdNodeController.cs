@@ -485,13 +485,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             totalRecords = 0;
 
             DataCommand sqlCommand = CatalogDataHelper.CreateDataCommand();
-            // The format string has no placeholders, so the procedure name passes through
-            // unchanged.
-            sqlCommand.CommandText = string.Format("ecf_CatalogEntry_CatalogNodeId_Paging", "");
-
-            // command refers to the same object as sqlCommand, so the parameters set through it
-            // are the ones the reader executes.
-            DataCommand command = sqlCommand;
+            sqlCommand.CommandText = "ecf_CatalogEntry_CatalogNodeId_Paging";
 
             DataParameters parameters = new DataParameters();
             parameters.Add(new DataParameter("ApplicationId", AppContext.Current.ApplicationId, DataParameterType.Guid));
@@ -501,7 +495,7 @@ namespace RenleRa.InDesignIntegration.Controllers
             parameters.Add(new DataParameter("SortBy", sortBy, DataParameterType.NVarChar));
             parameters.Add(new DataParameter("SortAsc", sortAsc, DataParameterType.Bit));
             parameters.Add(new DataParameter("ReturnInactive", false, DataParameterType.Bit));
-            command.Parameters = parameters;
+            sqlCommand.Parameters = parameters;
 
             using (IDataReader reader = DataService.LoadReader(sqlCommand).DataReader)
             {

@@ -105,8 +105,7 @@ namespace RenleRa.InDesignIntegration.Expression {
                         valueCached.Add(key, value);
                     }
 
-                    var keyValue = valueCached.Keys;
-                    foreach(string key in keyValue)
+                    foreach(string key in valueCached.Keys)
                     {
                         string value;
                         if (valueCached.TryGetValue(key, out value))
@@ -151,8 +150,7 @@ namespace RenleRa.InDesignIntegration.Expression {
                     // later row with the same market and price type replaces the earlier one's value.
                     if (!string.IsNullOrEmpty(priceType) && !string.IsNullOrEmpty(marketId) && !string.IsNullOrEmpty(price))
                     {
-                        var temp = decimal.Parse(price, CultureInfo.InvariantCulture);
-                        context.Variables["P" + RemoveSpecialCharacters(marketId) + "_" + RemoveSpecialCharacters(priceType)] = Convert.ToDouble(temp);
+                        context.Variables["P" + RemoveSpecialCharacters(marketId) + "_" + RemoveSpecialCharacters(priceType)] = Convert.ToDouble(decimal.Parse(price, CultureInfo.InvariantCulture));
                     }
 
                     // A DP variable is set for every price row and is 0 when there is no
