@@ -7,7 +7,7 @@ using RenleRa.InDesignIntegration.ConstructionModel;
 using Xunit;
 
 /// <summary>
-/// One test a route job, through the add-on's controllers as the site host joins them.
+/// One test per route, through the add-on's controllers as the site host joins them.
 /// </summary>
 public class RouteTests : Host {
     [Fact]
